@@ -1,0 +1,20 @@
+using System;
+
+using System.Net.Sockets;
+using RKernelF;
+
+using System.Windows.Forms;
+
+using ClassServerComm;
+using QuartOperation;
+
+namespace ReplyCall
+{
+    /// <summary>
+    /// Callback raised with the alert message text received through the AndonCommuAPI instance.
+    /// </summary>
+    public delegate void AndonMessageReceivedHandler(AndonCommuAPI a, string msg);
+
+    public delegate void MouseMoveEventHandler(object sender, EventArgs e);
+    public delegate void ProcClose();
+}

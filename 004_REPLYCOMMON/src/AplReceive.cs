@@ -1,0 +1,7 @@
+namespace REPLYCOMMON{
+    /// <summary>
+    /// Event signature for delivering received data to the application.
+    /// </summary>
+    public delegate void AplReceive(object o, ReceiveEventArgs e);
+
+}
