@@ -4,9 +4,7 @@ using System.Text;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using ClassSubpcDict;
 using REPLYCOMMON;
-using ClassStateObject;
 
 namespace ClassServerComm
 {
