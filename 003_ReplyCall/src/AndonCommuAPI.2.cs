@@ -1,12 +1,10 @@
 using System;
 
 using System.Net.Sockets;
-using RKernelF;
 
 using System.Windows.Forms;
 
 using ClassServerComm;
-using QuartOperation;
 
 namespace ReplyCall
 {

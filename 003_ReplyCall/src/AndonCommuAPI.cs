@@ -53,7 +53,6 @@ namespace ReplyCall
         /// Raised only after a reply to display data, never after one to an erase command. The
         /// message is the string "OK" or "NG".
         /// </summary>
-        public delegate void AndonMessageReceivedHandler(AndonCommuAPI sender, object message);
         public event AndonMessageReceivedHandler MessageReceived;
 
         #region - プロパティ -
@@ -474,7 +473,7 @@ namespace ReplyCall
                 return false;
 
             // クライアントから接続先へメッセージを送信する
-            bool ret = asyncClient.Send(strMsg, true, out errorMessage);
+            bool ret = asyncClient.Send(strMsg, true, ref errorMessage);
             if (!ret)
             {
                 if (errorMessage != null)
@@ -496,7 +495,7 @@ namespace ReplyCall
                 return false;
 
             // クライアントから接続先へメッセージを送信する
-            bool ret = asyncClient.Send(strMsg, true, out errorMessage);
+            bool ret = asyncClient.Send(strMsg, true, ref errorMessage);
             if (!ret)
             {
                 if (errorMessage != null)

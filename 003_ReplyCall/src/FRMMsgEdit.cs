@@ -23,7 +23,7 @@ namespace ReplyCall
         private System.Windows.Forms.Label lblMsgCd;
         private System.Windows.Forms.Label lblMsg;
         private System.Windows.Forms.Label lblTitle;
-        private btnRegist btnAdd;
+        private btnAdd btnAdd;
         private btnCancel btnCan;
         private btnDelete btnDel;
         private KeyTextBox txtMsg;
@@ -134,7 +134,7 @@ namespace ReplyCall
             this.txtMsg = new KeyTextBox();
             this.btnDel = new btnDelete();
             this.btnCan = new btnCancel();
-            this.btnAdd = new btnRegist();
+            this.btnAdd = new btnAdd();
             this.SuspendLayout();
             // 
             // lblMsgCd
@@ -372,7 +372,7 @@ namespace ReplyCall
         private void btnDel_Click(object sender, EventArgs e)
         {
             // 確認メッセージの表示（OK/Cancel）
-            if (ReplyMessageBox.InformationMessageBoxOkCancel("削除します。よろしいですか？") == MessageBoxResult.RESULT_CANCEL)
+            if (ReplyMessageBox.InformationMessageBoxOkCancel("削除します。よろしいですか？") == ReplyMessageBox.RETURN_CANCEL)
             {
                 return;
             }

@@ -25,6 +25,11 @@ namespace ReplyCall
         static private uint m_uiOpeMode;
         static private uint m_uiResolution;
 
+        /// <summary>
+        /// Design tier of a control's coordinates (1: large).
+        /// </summary>
+        public enum SIZETYPE : uint { NORMAL = 1 }
+
         // サイズに関する定数
         public const int FORM_SIZE_WIDTH_LARGE = 1920;      // ﾌｫｰﾑｻｲｽﾞ(強制サイズ大) W
         public const int FORM_SIZE_WIDTH_MIDDLE = 1366;     // ﾌｫｰﾑｻｲｽﾞ(強制サイズ中) W

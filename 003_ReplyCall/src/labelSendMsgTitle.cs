@@ -1,7 +1,6 @@
 using System.Resources;
 using System.Windows.Forms;
 using System.Drawing;
-using libIcsi;
 
 namespace ReplyCall
 {
