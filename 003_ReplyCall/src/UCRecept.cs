@@ -294,6 +294,14 @@ namespace ReplyCall
             sendMsgDataGridView.Rows[idx].Selected = true;
         }
 
+        // No message is chosen when the screen opens.
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            sendMsgDataGridView.CurrentCell = null;
+            sendMsgDataGridView.ClearSelection();
+        }
+
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);

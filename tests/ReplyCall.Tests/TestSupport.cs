@@ -45,3 +45,41 @@ namespace ReplyCall.Tests
         }
     }
 }
+
+namespace ReplyCall.Tests
+{
+    /// <summary>
+    /// The program folder as the code under test sees it, with the Setting.ini the tests start from
+    /// (window mode, small tier: ResizeFrm reads these once per process).
+    /// </summary>
+    static class TestEnv
+    {
+        public const string BaseIni =
+            "[EtcInfo]\nOperationMode=1\nResolution=3\nSendMsgDisp=0\nLocalRemote=1\n" +
+            "[CommInfo]\nComPort=\n[RemoteInfo]\nServerPort=50001\n";
+
+        public static string Folder
+        {
+            get { return REPLYCOMMON.Util.getExecuteDirectoryPath().Replace('\\', '/'); }
+        }
+
+        static TestEnv()
+        {
+            System.IO.Directory.CreateDirectory(Folder);
+            WriteIni(BaseIni);
+            System.IO.File.Delete(Folder + "/DispMessage.csv");
+        }
+
+        public static void Init() { }
+
+        public static void WriteIni(string text)
+        {
+            System.IO.File.WriteAllText(Folder + "/Setting.ini", text);
+        }
+
+        public static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
+        }
+    }
+}
