@@ -361,6 +361,8 @@ namespace ReplyCall
 
             byte bGateNo = byte.Parse(strMsgCd, System.Globalization.NumberStyles.HexNumber);
             stateMsgDataGridView.Rows.Insert(0, stateMsgDataGridView.bmpStateWaitResp, uiDestination.ToString(), strMsg, "");
+            // the tiles show the state colours only when no row is selected
+            stateMsgDataGridView.ClearSelection();
 
             // With a reply toggle on, the call waits behind the RecvWait screen for that reply.
             m_fWaiting = buttonCallResp.getButtonSts() || buttonConfResp.getButtonSts();

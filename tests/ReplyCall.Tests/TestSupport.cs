@@ -83,3 +83,55 @@ namespace ReplyCall.Tests
         }
     }
 }
+
+namespace ReplyCall.Tests
+{
+    /// <summary>
+    /// Answers every ReplyMessageBox dialog that opens while an action runs (OK, or Cancel when
+    /// told) and records its message, so no test waits for a person.
+    /// </summary>
+    class DialogAnswerer : System.IDisposable
+    {
+        public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+        public bool Cancel;
+        private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+
+        public DialogAnswerer()
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                {
+                    var box = f as FRMMessageBox;
+                    if (box != null && box.Visible)
+                    {
+                        Messages.Add(box.Message);
+                        ((System.Windows.Forms.Button)box.Controls.Find(Cancel ? "btnCancel" : "btnOK", false)[0]).PerformClick();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+
+    static class Ui
+    {
+        /// <summary>Runs the UI message loop until the condition holds or the time runs out.</summary>
+        public static bool Pump(System.Func<bool> cond, int ms = 5000)
+        {
+            var until = System.DateTime.Now.AddMilliseconds(ms);
+            while (!cond() && System.DateTime.Now < until)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return cond();
+        }
+    }
+}
