@@ -27,6 +27,9 @@ namespace ReplyCall
                 return;
             }
 
+            // Code page 20932 (the andon board's EUC-JP) for Mono.
+            System.Text.Encoding.RegisterProvider(new EucJpEncodingProvider());
+
             // The serial and server APIs are taken from this shared CommunicationCommon, so it
             // must be built before the three fields below are read.
             commCmn = new ReplyCall.CommunicationCommon();

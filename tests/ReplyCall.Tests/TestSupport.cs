@@ -65,6 +65,7 @@ namespace ReplyCall.Tests
 
         static TestEnv()
         {
+            System.Text.Encoding.RegisterProvider(new EucJpEncodingProvider());   // as Program.Main does
             System.IO.Directory.CreateDirectory(Folder);
             WriteIni(BaseIni);
             System.IO.File.Delete(Folder + "/DispMessage.csv");

@@ -1,0 +1,103 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using REPLYCOMMON;
+using Xunit;
+
+namespace ReplyCall.Tests
+{
+    public class AndonTests
+    {
+        const string AndonIni = "[EtcInfo]\nLocalRemote=0\n[AndonControlitem]\nAndonRegisterCode=1A\n" +
+            "AndonServerIPAddress=127.0.0.1\nAndonServerPort={0}\nAndonDiviceNo=01\nAndonCharAttribute=1\nAndonDisplayTime=0\n";
+
+        static CommunicationCommon Build(string ini)
+        {
+            TestEnv.Init();
+            TestEnv.WriteIni(ini);
+            try
+            {
+                return new CommunicationCommon();
+            }
+            finally
+            {
+                TestEnv.WriteIni(TestEnv.BaseIni);
+            }
+        }
+
+        // Reads one STX..ETX telegram and answers it as the board does (ACK at index 3).
+        static string Answer(NetworkStream s, byte code)
+        {
+            var t = new System.Collections.Generic.List<byte>();
+            int b;
+            while ((b = s.ReadByte()) != 0x03)
+            {
+                if (b != 0x02) t.Add((byte)b);
+            }
+            s.Write(new byte[] { 0x02, (byte)'0', (byte)'1', code, 0x03 }, 0, 5);
+            return Encoding.GetEncoding("euc-jp").GetString(t.ToArray());
+        }
+
+        [Fact]
+        public void J9_DisplayTelegramsReachTheBoardAndItsReplyIsTheResult()
+        {
+            var board = new TcpListener(IPAddress.Loopback, 0);
+            board.Start();
+            int port = ((IPEndPoint)board.LocalEndpoint).Port;
+            var cc = Build(string.Format(AndonIni, port));
+            Assert.True(cc.fAndon);
+            try
+            {
+                // as FRMMain.procAndonInit starts the link
+                Assert.True(cc.andonServerComApi.StartClientComm("01", "127.0.0.1", port));
+                var s = board.AcceptTcpClient().GetStream();
+                Assert.True(TestSupport.WaitFor(() => cc.andonServerComApi.ClientConnectCheck()));
+
+                string got = null;
+                var t = new System.Threading.Thread(() => got = Answer(s, 0x06));
+                t.Start();
+                Assert.Equal(0u, cc.SendAndonDisplayData(7, 0x1A, "01", "1"));
+                t.Join();
+                Assert.Equal("01A 01002010037", got);        // one digit: blank field, then 7
+
+                t = new System.Threading.Thread(() => got = Answer(s, 0x06));
+                t.Start();
+                Assert.Equal(0u, cc.SendAndonDisplayData(12, 0x1A, "1", "1"));
+                t.Join();
+                Assert.Equal("01A 01003110032", got);        // two digits; device padded to 2
+
+                // another message code leaves the board dark
+                Assert.Equal(0u, cc.SendAndonDisplayData(7, 0x01, "01", "1"));
+                s.ReadTimeout = 300;
+                Assert.Throws<System.IO.IOException>(() => s.ReadByte());
+                s.ReadTimeout = System.Threading.Timeout.Infinite;
+
+                // a NAK is an NG result, and the link is dropped to be reconnected
+                t = new System.Threading.Thread(() => got = Answer(s, 0x15));
+                t.Start();
+                Assert.Equal(1u, cc.SendAndonDisplayData(7, 0x1A, "01", "1"));
+                t.Join();
+                Assert.True(TestSupport.WaitFor(() => !cc.andonServerComApi.ClientConnectCheck()));
+                Assert.Contains("RECV [02]01[15][03]", System.IO.File.ReadAllText(TestEnv.Folder + "/log/ANDON_COMM" + System.DateTime.Now.ToString("yyyyMMdd") + ".log"));
+            }
+            finally
+            {
+                cc.andonServerComApi.ClosingClientComm();
+                board.Stop();
+            }
+        }
+
+        [Fact]
+        public void ChkAndonIni_RefusesBadSettings()
+        {
+            Assert.True(Build(string.Format(AndonIni, 4001)).fAndon);
+            Assert.False(Build(string.Format(AndonIni, 4001).Replace("=1A", "=0")).fAndon);
+            Assert.False(Build(string.Format(AndonIni, 4001).Replace("=1A", "=1G")).fAndon);
+            Assert.False(Build(string.Format(AndonIni, 4001).Replace("127.0.0.1", "127.0.0")).fAndon);
+            Assert.False(Build(string.Format(AndonIni, "40x1")).fAndon);
+            Assert.False(Build(string.Format(AndonIni, 4001).Replace("DiviceNo=01", "DiviceNo=A")).fAndon);
+            Assert.False(Build(string.Format(AndonIni, 4001).Replace("Attribute=1", "Attribute=M")).fAndon);
+            Assert.False(Build(string.Format(AndonIni, 4001).Replace("Attribute=1", "Attribute=12")).fAndon);
+        }
+    }
+}
