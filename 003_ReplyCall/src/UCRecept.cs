@@ -469,6 +469,14 @@ namespace ReplyCall
         #region 設定
         private void buttonSetting_Click(object sender, EventArgs e)
         {
+            FRMMsgRegist frm = new FRMMsgRegist(m_clsSendMsg);
+            ResizeFrm.SetBackColorBlack(frm, m_frmMain);
+            if (frm.fRefreshe)
+            {
+                sendMsgDataGridView.SetMessageCount(m_clsSendMsg.Table.Rows.Count);
+                sendMsgDataGridView.ClearSelection();
+            }
+            frm.Dispose();
         }
         #endregion
     }
