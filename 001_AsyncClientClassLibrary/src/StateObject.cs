@@ -15,15 +15,13 @@ namespace AsyncClientClassLibrary
         /// コンストラクタ
         /// </summary>
         /// <param name="listener">ソケット</param>
-        /// <param name="id">識別番号（-1:未使用）</param>
+        /// <param name="id">識別番号（-1:未使用、保持しない）</param>
         public StateObject(Socket listener, int id)
         {
             Listener = listener;
-            Id = id;
             Buffer = new byte[BUFFER_SIZE];
         }
 
-        public int Id { get; private set; }
         public int BufferSize { get { return BUFFER_SIZE; } }
         public byte[] Buffer { get; private set; }
         public Socket Listener { get; private set; }
