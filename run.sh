@@ -6,4 +6,5 @@ dir="$HOME/.local/share/ReplyCall"
 mkdir -p "$dir"
 [ -f "$dir/Setting.ini" ] || cp 003_ReplyCall/Setting.ini "$dir/Setting.ini"
 export MONO_IOMAP=all
+export FONTCONFIG_FILE="$PWD/stubs/fonts/fonts.conf"
 exec mono 003_ReplyCall/bin/Debug/net48/ReplyCall.exe "$@"

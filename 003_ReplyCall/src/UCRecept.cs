@@ -70,7 +70,14 @@ namespace ReplyCall
             AplReceive recv = new AplReceive(OnReceive);
             if (Program.apiSerial != null)
             {
-                Program.apiSerial.SetEvent(recv);
+                try
+                {
+                    Program.apiSerial.SetEvent(recv);
+                }
+                catch (NullReferenceException)
+                {
+                    // Not opened: FRMMain.procInit stops before Opening when the INI is refused.
+                }
             }
             if (Program.serverComApi != null)
             {

@@ -1,0 +1,63 @@
+using Xunit;
+
+namespace ReplyCall.Tests
+{
+    /// <summary>
+    /// The start as Program.Main joins it: CommunicationCommon, then FRMMain shown, with the
+    /// start-up dialogs answered by the test.
+    /// </summary>
+    public class StartTests
+    {
+        static FRMMain Start(string ini, DialogAnswerer dialogs)
+        {
+            TestEnv.Init();
+            TestEnv.WriteIni(ini);
+            Program.commCmn = new CommunicationCommon();
+            Program.apiSerial = Program.commCmn.apiSerial;
+            Program.serverComApi = Program.commCmn.serverComApi;
+            Program.andonServerComApi = Program.commCmn.andonServerComApi;
+            var main = new FRMMain();
+            main.Show();
+            Assert.True(Ui.Pump(() => dialogs.Messages.Count > 0));
+            return main;
+        }
+
+        [Fact]
+        public void J1_ComPortNotSetShowsItsMessageAndTheReceptionScreen()
+        {
+            using (var dialogs = new DialogAnswerer())
+            {
+                var main = Start(TestEnv.BaseIni.Replace("LocalRemote=1", "LocalRemote=0"), dialogs);
+                try
+                {
+                    Assert.StartsWith("ＣＯＭポートが指定されていません。", dialogs.Messages[0]);
+                    Assert.True(TestEnv.Field<UCRecept>(main, "ucRecept").Visible);
+                }
+                finally
+                {
+                    main.Close();                                    // closes the COM threads
+                    TestEnv.WriteIni(TestEnv.BaseIni);
+                }
+            }
+        }
+
+        [Fact]
+        public void RefusedIniShowsItsMessageOverTheReceptionScreen()
+        {
+            using (var dialogs = new DialogAnswerer())
+            {
+                var main = Start(TestEnv.BaseIni.Replace("SendMsgDisp=0", "SendMsgDisp=2"), dialogs);
+                try
+                {
+                    Assert.StartsWith("INIファイルが未存在または設定内容に不備があります。", dialogs.Messages[0]);
+                    Assert.True(TestEnv.Field<UCRecept>(main, "ucRecept").Visible);
+                }
+                finally
+                {
+                    main.Dispose();                                  // no COM port was opened
+                    TestEnv.WriteIni(TestEnv.BaseIni);
+                }
+            }
+        }
+    }
+}
