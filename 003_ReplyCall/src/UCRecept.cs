@@ -449,6 +449,8 @@ namespace ReplyCall
                     if (strPCName != "")
                     {
                         row.Cells[COL_TOOLTIP].Value = strPCName;
+                        // the green tile spans the row: repaint all of it
+                        stateMsgDataGridView.InvalidateRow(row.Index);
                     }
                     break;
                 }

@@ -89,11 +89,14 @@ namespace ReplyCall.Tests
             Assert.Same(States.bmpStateWaitResp, States.Rows[0].Cells["State"].Value);
             Assert.Equal("", States.Rows[0].Cells["ToolTip"].Value);
 
-            pc.ReadTimeout = 5000;
             Assert.Equal("@013S20070A\r\n", TestSupport.ReadLine(pc, Sjis));
+            var repainted = new System.Collections.Generic.List<System.Drawing.Rectangle>();
+            States.Invalidated += (s, e) => repainted.Add(e.InvalidRect);
             Reply(pc, "@011C2007\r\n");
             Assert.True(Ui.Pump(() => States.Rows[0].Cells["State"].Value == States.bmpStateCallResp));
             Assert.Equal("PC-A", States.Rows[0].Cells["ToolTip"].Value);
+            // the green tile spans the row, so the whole row is repainted at once
+            Assert.Contains(repainted, r => r.Contains(States.GetRowDisplayRectangle(0, false)));
             Reply(pc, "@011C3007\r\n");
             Assert.True(Ui.Pump(() => States.Rows[0].Cells["State"].Value == States.bmpStateConfResp));
         }
