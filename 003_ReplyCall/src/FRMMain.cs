@@ -12,7 +12,7 @@ namespace ReplyCall {
     /// <summary>
     /// メインフォーム
     /// </summary>
-    public class FRMMain : Form {
+    public partial class FRMMain : Form {
         private UCRecept ucRecept;
         private int m_iInitErr;
         private int m_iInitAndonErr;

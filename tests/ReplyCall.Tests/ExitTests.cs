@@ -1,35 +1,52 @@
+using System.Drawing;
 using System.Net.Sockets;
-using REPLYCOMMON;
 using Xunit;
 
 namespace ReplyCall.Tests
 {
     public class ExitTests
     {
+        static void Close(FRMMain main)
+        {
+            using (var dialogs = new DialogAnswerer())
+            {
+                main.Close();
+                Assert.Empty(dialogs.Messages);                  // no PC connected: no question
+            }
+        }
+
+        static FRMMain Start(int port)
+        {
+            TestEnv.WriteIni(TestEnv.BaseIni.Replace("50001", port.ToString()));
+            var main = TestEnv.StartProgram();
+            main.Show();
+            Ui.Pump(() => false, 300);
+            return main;
+        }
+
         [Fact]
         public void J7_ClosingStopsTheServerClosesThePortAndSavesThePosition()
         {
             TestEnv.Init();
             int port = TestSupport.FreePort();
-            TestEnv.WriteIni(TestEnv.BaseIni.Replace("50001", port.ToString()));
             try
             {
-                // as Program.Main builds the program
-                Program.commCmn = new CommunicationCommon();
-                Program.apiSerial = Program.commCmn.apiSerial;
-                Program.serverComApi = Program.commCmn.serverComApi;
-                Program.andonServerComApi = Program.commCmn.andonServerComApi;
-                var main = new FRMMain();
-                main.Show();
-                Ui.Pump(() => false, 300);
-                using (new TcpClient("127.0.0.1", port)) { }          // the server listens
+                var main = Start(port);
+                using (new TcpClient("127.0.0.1", port))          // the server listens
+                {
+                    Assert.True(TestSupport.WaitFor(() => Program.commCmn.subpcDictList.getClientCount() == 1));
+                }
                 Assert.True(TestSupport.WaitFor(() => Program.commCmn.subpcDictList.getClientCount() == 0));
+                main.Location = new Point(300, 200);              // moved in window mode
 
-                main.Close();                                        // no PC connected: no question
+                Close(main);
                 Assert.True(main.IsDisposed || !main.Visible);
                 Assert.Null(Program.apiSerial);                      // COM port closed
                 Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", port));
-                Assert.Equal(main.Location, Properties.Settings.Default.MyLocation);   // window mode
+
+                main = Start(TestSupport.FreePort());             // the next start opens there
+                Assert.Equal(new Point(300, 200), main.Location);
+                Close(main);
             }
             finally
             {

@@ -12,11 +12,7 @@ namespace ReplyCall.Tests
         {
             TestEnv.Init();
             TestEnv.WriteIni(ini);
-            Program.commCmn = new CommunicationCommon();
-            Program.apiSerial = Program.commCmn.apiSerial;
-            Program.serverComApi = Program.commCmn.serverComApi;
-            Program.andonServerComApi = Program.commCmn.andonServerComApi;
-            var main = new FRMMain();
+            var main = TestEnv.StartProgram();
             main.Show();
             Assert.True(Ui.Pump(() => dialogs.Messages.Count > 0));
             return main;

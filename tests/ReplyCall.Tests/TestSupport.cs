@@ -23,6 +23,7 @@ namespace ReplyCall.Tests
 
         public static string ReadLine(NetworkStream s, Encoding enc)
         {
+            s.ReadTimeout = 5000;                  // a missing line fails the test
             var buf = new System.Collections.Generic.List<byte>();
             while (true)
             {
@@ -76,6 +77,16 @@ namespace ReplyCall.Tests
         public static void WriteIni(string text)
         {
             System.IO.File.WriteAllText(Folder + "/Setting.ini", text);
+        }
+
+        /// <summary>Builds the program as Program.Main does, up to its main form.</summary>
+        public static FRMMain StartProgram()
+        {
+            Program.commCmn = new CommunicationCommon();
+            Program.apiSerial = Program.commCmn.apiSerial;
+            Program.serverComApi = Program.commCmn.serverComApi;
+            Program.andonServerComApi = Program.commCmn.andonServerComApi;
+            return new FRMMain();
         }
 
         public static T Field<T>(object o, string name)
