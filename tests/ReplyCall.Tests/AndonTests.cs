@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading.Tasks;
 using REPLYCOMMON;
 using Xunit;
 
@@ -30,7 +31,7 @@ namespace ReplyCall.Tests
         {
             var t = new System.Collections.Generic.List<byte>();
             int b;
-            while ((b = s.ReadByte()) != 0x03)
+            while ((b = s.ReadByte()) != 0x03 && b >= 0)
             {
                 if (b != 0x02) t.Add((byte)b);
             }
@@ -50,33 +51,32 @@ namespace ReplyCall.Tests
             {
                 // as FRMMain.procAndonInit starts the link
                 Assert.True(cc.andonServerComApi.StartClientComm("01", "127.0.0.1", port));
-                var s = board.AcceptTcpClient().GetStream();
+                var accept = board.AcceptTcpClientAsync();
+                Assert.True(accept.Wait(5000));
+                var s = accept.Result.GetStream();
+                s.ReadTimeout = 5000;                        // a missing telegram fails the test
                 Assert.True(TestSupport.WaitFor(() => cc.andonServerComApi.ClientConnectCheck()));
 
-                string got = null;
-                var t = new System.Threading.Thread(() => got = Answer(s, 0x06));
-                t.Start();
+                var t = Task.Run(() => Answer(s, 0x06));
                 Assert.Equal(0u, cc.SendAndonDisplayData(7, 0x1A, "01", "1"));
-                t.Join();
-                Assert.Equal("01A 01002010037", got);        // one digit: blank field, then 7
+                Assert.True(t.Wait(5000));
+                Assert.Equal("01A 01002010037", t.Result);   // one digit: blank field, then 7
 
-                t = new System.Threading.Thread(() => got = Answer(s, 0x06));
-                t.Start();
+                t = Task.Run(() => Answer(s, 0x06));
                 Assert.Equal(0u, cc.SendAndonDisplayData(12, 0x1A, "1", "1"));
-                t.Join();
-                Assert.Equal("01A 01003110032", got);        // two digits; device padded to 2
+                Assert.True(t.Wait(5000));
+                Assert.Equal("01A 01003110032", t.Result);   // two digits; device padded to 2
 
                 // another message code leaves the board dark
                 Assert.Equal(0u, cc.SendAndonDisplayData(7, 0x01, "01", "1"));
                 s.ReadTimeout = 300;
                 Assert.Throws<System.IO.IOException>(() => s.ReadByte());
-                s.ReadTimeout = System.Threading.Timeout.Infinite;
+                s.ReadTimeout = 5000;
 
                 // a NAK is an NG result, and the link is dropped to be reconnected
-                t = new System.Threading.Thread(() => got = Answer(s, 0x15));
-                t.Start();
+                t = Task.Run(() => Answer(s, 0x15));
                 Assert.Equal(1u, cc.SendAndonDisplayData(7, 0x1A, "01", "1"));
-                t.Join();
+                Assert.True(t.Wait(5000));
                 Assert.True(TestSupport.WaitFor(() => !cc.andonServerComApi.ClientConnectCheck()));
                 Assert.Contains("RECV [02]01[15][03]", System.IO.File.ReadAllText(TestEnv.Folder + "/log/ANDON_COMM" + System.DateTime.Now.ToString("yyyyMMdd") + ".log"));
             }

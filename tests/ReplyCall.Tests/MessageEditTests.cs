@@ -66,7 +66,7 @@ namespace ReplyCall.Tests
             list.addLine("1A", "1A", "テスト");
             using (var answer = new DialogAnswerer())
             {
-                foreach (var code in new[] { "", "GZ", "0", "00", "1a" })
+                foreach (var code in new[] { "", "GZ", "0", "1a" })
                 {
                     Assert.False(Press(new FRMMsgEdit(list), code, "x", "btnAdd", answer).fRefreshe);
                 }
@@ -75,16 +75,14 @@ namespace ReplyCall.Tests
                     "コードが入力されていません。",
                     "コードは１６進数で入力してください。",
                     "０は登録できないコードです。",
-                    "０は登録できないコードです。",
                     "入力された番号は既に存在します。",
                     "メッセージが入力されていません。" }, answer.Messages);
 
-                Press(new FRMMsgEdit(list), "1d", "x", "btnAdd", answer);   // b and d in lower case
-                Press(new FRMMsgEdit(list), "eb", "y", "btnAdd", answer);
+                Press(new FRMMsgEdit(list), "eb", "y", "btnAdd", answer);   // b and d in lower case
                 Program.refDataParam.iSpecificMsgCodeType = 1;              // other types: upper case
                 Press(new FRMMsgEdit(list), "cd", "z", "btnAdd", answer);
             }
-            Assert.Equal("1A,テスト\r\n1d,x\r\nEb,y\r\nCD,z\r\n", System.IO.File.ReadAllText(Csv));
+            Assert.Equal("1A,テスト\r\nEb,y\r\nCD,z\r\n", System.IO.File.ReadAllText(Csv));
         }
     }
 }

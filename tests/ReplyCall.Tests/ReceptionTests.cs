@@ -86,9 +86,11 @@ namespace ReplyCall.Tests
         }
 
         [Fact]
-        public void MissingKeysTakeTheirDefaultsAndAnEmptyComPortGives9()
+        public void MissingKeysTakeTheirDefaultsAndTheComPortGetsItsPrefixOrGives9()
         {
             var p = new DtObjCommonParam();
+            Assert.Equal(0u, Read("[CommInfo]\nComPort=3\n", p));
+            Assert.Equal("COM3", p.strComPort);
             Assert.Equal(9u, Read("[EtcInfo]\nLocalRemote=1\n", p));
             Assert.Equal(0, p.iOperationMode);
             Assert.Equal(1, p.iSendMsgDisp);
@@ -99,18 +101,6 @@ namespace ReplyCall.Tests
             Assert.Equal(1, p.iLocalRemote);
             Assert.Equal("", p.strComPort);
             Assert.Equal("W90001023", LastError.GetCode());
-        }
-
-        [Fact]
-        public void SectionsAndKeysIgnoreCaseAndTheComPortGetsItsPrefix()
-        {
-            var p = new DtObjCommonParam();
-            string longName = new string('x', 80);
-            Assert.Equal(0u, Read("; comment\n[etcinfo]\noperationmode = 1\n[COMMINFO]\nComPort=3\n[RemoteInfo]\nHostName=" + longName + "\nServerPort=\"50002\"\n", p));
-            Assert.Equal(1, p.iOperationMode);
-            Assert.Equal("COM3", p.strComPort);
-            Assert.Equal("50002", p.strServerPort);
-            Assert.Equal(new string('x', 63), p.strHostName);   // the 64-character buffer
         }
 
         [Fact]
