@@ -26,12 +26,27 @@ namespace ReplyCall
 
         public FRMMessageBox()
         {
-            lblTitle = new Label { Dock = DockStyle.Top, Height = 40, ForeColor = Color.White, TextAlign = ContentAlignment.MiddleCenter, Font = new Font(Font.FontFamily, 14F, FontStyle.Bold) };
-            lblMessage = new Label { Location = new Point(20, 55), Size = new Size(500, 110), TextAlign = ContentAlignment.MiddleCenter, Font = new Font(Font.FontFamily, 12F) };
-            btnOK = new Button { Name = "btnOK", Text = "OK", Size = new Size(120, 40) };
-            btnCancel = new Button { Name = "btnCancel", Text = "キャンセル", Size = new Size(120, 40) };
-            btnOK.Click += (s, e) => { Return = ReplyMessageBox.RETURN_OK; Close(); };
-            btnCancel.Click += (s, e) => { Return = ReplyMessageBox.RETURN_CANCEL; Close(); };
+            lblTitle = new Label();
+            lblMessage = new Label();
+            btnOK = new Button();
+            btnCancel = new Button();
+            lblTitle.Dock = DockStyle.Top;
+            lblTitle.Height = 40;
+            lblTitle.ForeColor = Color.White;
+            lblTitle.TextAlign = ContentAlignment.MiddleCenter;
+            lblTitle.Font = new Font(Font.FontFamily, 14F, FontStyle.Bold);
+            lblMessage.Location = new Point(20, 55);
+            lblMessage.Size = new Size(500, 110);
+            lblMessage.TextAlign = ContentAlignment.MiddleCenter;
+            lblMessage.Font = new Font(Font.FontFamily, 12F);
+            btnOK.Name = "btnOK";
+            btnOK.Text = "OK";
+            btnOK.Size = new Size(120, 40);
+            btnCancel.Name = "btnCancel";
+            btnCancel.Text = "キャンセル";
+            btnCancel.Size = new Size(120, 40);
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             Controls.AddRange(new Control[] { lblMessage, btnOK, btnCancel, lblTitle });
             ClientSize = new Size(540, 230);
             BackColor = Color.FromArgb(188, 194, 199);
@@ -40,6 +55,18 @@ namespace ReplyCall
             ShowInTaskbar = false;
             TopMost = true;
             AcceptButton = btnOK;
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            Return = ReplyMessageBox.RETURN_OK;
+            Close();
+        }
+
+        private void btnCancel_Click(object sender, EventArgs e)
+        {
+            Return = ReplyMessageBox.RETURN_CANCEL;
+            Close();
         }
 
         protected override void OnLoad(EventArgs e)

@@ -33,6 +33,14 @@ namespace ReplyCall
         private uint m_uiWaitNo;
         private uint m_uiWaitId;
 
+        // The call that procCall hands to its worker (sendCall).
+        private WaitThread m_waitCall;
+        private uint m_uiCallNo;
+        private byte m_bCallGateNo;
+        private uint m_uiCallRet;
+
+        private delegate void dispReplyDele(uint uiId, uint uiNo, string strPCName);
+
         private labelWindowTitle labelWindowTitle;
         private labelDestinationBack labelDestinationBack;
         private buttonNo0 buttonNo0;
@@ -132,29 +140,29 @@ namespace ReplyCall
                 keys[i].Location = new Point(60 + (i % 3) * 270, 300 + (i / 3) * 150);
                 setKeyText(keys[i], texts[i]);
             }
-            buttonNo0.Click += (s, e) => addDigit("0");
-            buttonNo1.Click += (s, e) => addDigit("1");
-            buttonNo2.Click += (s, e) => addDigit("2");
-            buttonNo3.Click += (s, e) => addDigit("3");
-            buttonNo4.Click += (s, e) => addDigit("4");
-            buttonNo5.Click += (s, e) => addDigit("5");
-            buttonNo6.Click += (s, e) => addDigit("6");
-            buttonNo7.Click += (s, e) => addDigit("7");
-            buttonNo8.Click += (s, e) => addDigit("8");
-            buttonNo9.Click += (s, e) => addDigit("9");
-            buttonNoC.Click += (s, e) => setDestination(m_strDestination.Length > 0 ? m_strDestination.Substring(0, m_strDestination.Length - 1) : "");
-            buttonNoAC.Click += (s, e) => setDestination("");
+            this.buttonNo0.Click += new System.EventHandler(this.buttonNo0_Click);
+            this.buttonNo1.Click += new System.EventHandler(this.buttonNo1_Click);
+            this.buttonNo2.Click += new System.EventHandler(this.buttonNo2_Click);
+            this.buttonNo3.Click += new System.EventHandler(this.buttonNo3_Click);
+            this.buttonNo4.Click += new System.EventHandler(this.buttonNo4_Click);
+            this.buttonNo5.Click += new System.EventHandler(this.buttonNo5_Click);
+            this.buttonNo6.Click += new System.EventHandler(this.buttonNo6_Click);
+            this.buttonNo7.Click += new System.EventHandler(this.buttonNo7_Click);
+            this.buttonNo8.Click += new System.EventHandler(this.buttonNo8_Click);
+            this.buttonNo9.Click += new System.EventHandler(this.buttonNo9_Click);
+            this.buttonNoC.Click += new System.EventHandler(this.buttonNoC_Click);
+            this.buttonNoAC.Click += new System.EventHandler(this.buttonNoAC_Click);
 
             buttonCall.Location = new Point(60, 910);
             setKeyText(buttonCall, "呼出");
-            buttonCall.Click += new EventHandler(buttonCall_Click);
+            this.buttonCall.Click += new System.EventHandler(this.buttonCall_Click);
 
             labelSendMsgTitle.Location = new Point(900, 130);
             sendMsgDataGridView.Location = new Point(900, 190);
             sendMsgDataGridView.Size = new Size(960, 500);
-            sendMsgDataGridView.Columns.Add(new DataGridViewTextBoxColumn { Name = sendMsg.COL_CD, DataPropertyName = sendMsg.COL_CD });
-            sendMsgDataGridView.Columns.Add(new DataGridViewTextBoxColumn { Name = sendMsg.COL_MSG, DataPropertyName = sendMsg.COL_MSG });
-            sendMsgDataGridView.DataBindingComplete += (s, e) => sendMsgDataGridView.ClearSelection();
+            addTextColumn(sendMsgDataGridView, sendMsg.COL_CD, sendMsg.COL_CD);
+            addTextColumn(sendMsgDataGridView, sendMsg.COL_MSG, sendMsg.COL_MSG);
+            this.sendMsgDataGridView.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.sendMsgDataGridView_DataBindingComplete);
 
             buttonCallResp.Location = new Point(900, 710);
             setKeyText(buttonCallResp, "呼出応答待ち");
@@ -166,14 +174,17 @@ namespace ReplyCall
             stateMsgDataGridView.Location = new Point(900, 850);
             stateMsgDataGridView.Size = new Size(960, 200);
             stateMsgDataGridView.ColumnHeadersVisible = false;
-            stateMsgDataGridView.Columns.Add(new DataGridViewImageColumn { Name = COL_STATE, ImageLayout = DataGridViewImageCellLayout.Normal });
-            stateMsgDataGridView.Columns.Add(new DataGridViewTextBoxColumn { Name = COL_DESTINATION });
-            stateMsgDataGridView.Columns.Add(new DataGridViewTextBoxColumn { Name = COL_MESSAGE });
-            stateMsgDataGridView.Columns.Add(new DataGridViewTextBoxColumn { Name = COL_TOOLTIP });
+            DataGridViewImageColumn colState = new DataGridViewImageColumn();
+            colState.Name = COL_STATE;
+            colState.ImageLayout = DataGridViewImageCellLayout.Normal;
+            stateMsgDataGridView.Columns.Add(colState);
+            addTextColumn(stateMsgDataGridView, COL_DESTINATION, "");
+            addTextColumn(stateMsgDataGridView, COL_MESSAGE, "");
+            addTextColumn(stateMsgDataGridView, COL_TOOLTIP, "");
 
             setKeyText(buttonSetting, "設定");
             buttonSetting.Font = new Font(FontFamily.GenericSansSerif, 16F, FontStyle.Bold);
-            buttonSetting.Click += new EventHandler(buttonSetting_Click);
+            this.buttonSetting.Click += new System.EventHandler(this.buttonSetting_Click);
 
             Controls.AddRange(new Control[] { buttonSetting, labelWindowTitle, labelDestinationBack,
                 buttonNo0, buttonNo1, buttonNo2, buttonNo3, buttonNo4, buttonNo5, buttonNo6, buttonNo7,
@@ -181,9 +192,17 @@ namespace ReplyCall
                 buttonCallResp, buttonConfResp, labelStateHeader, stateMsgDataGridView });
             foreach (Control c in Controls)
             {
-                c.MouseMove += (s, e) => OnMouseMoved();
+                c.MouseMove += new System.Windows.Forms.MouseEventHandler(this.control_MouseMove);
             }
             ResumeLayout(false);
+        }
+
+        private static void addTextColumn(DataGridView grid, string strName, string strDataPropertyName)
+        {
+            DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
+            col.Name = strName;
+            col.DataPropertyName = strDataPropertyName;
+            grid.Columns.Add(col);
         }
 
         // The art is a plain placeholder, so the keys carry their label as text (large-tier font).
@@ -239,6 +258,66 @@ namespace ReplyCall
         #endregion
 
         #region 宛先入力
+        private void buttonNo0_Click(object sender, EventArgs e)
+        {
+            addDigit("0");
+        }
+
+        private void buttonNo1_Click(object sender, EventArgs e)
+        {
+            addDigit("1");
+        }
+
+        private void buttonNo2_Click(object sender, EventArgs e)
+        {
+            addDigit("2");
+        }
+
+        private void buttonNo3_Click(object sender, EventArgs e)
+        {
+            addDigit("3");
+        }
+
+        private void buttonNo4_Click(object sender, EventArgs e)
+        {
+            addDigit("4");
+        }
+
+        private void buttonNo5_Click(object sender, EventArgs e)
+        {
+            addDigit("5");
+        }
+
+        private void buttonNo6_Click(object sender, EventArgs e)
+        {
+            addDigit("6");
+        }
+
+        private void buttonNo7_Click(object sender, EventArgs e)
+        {
+            addDigit("7");
+        }
+
+        private void buttonNo8_Click(object sender, EventArgs e)
+        {
+            addDigit("8");
+        }
+
+        private void buttonNo9_Click(object sender, EventArgs e)
+        {
+            addDigit("9");
+        }
+
+        private void buttonNoC_Click(object sender, EventArgs e)
+        {
+            setDestination(m_strDestination.Length > 0 ? m_strDestination.Substring(0, m_strDestination.Length - 1) : "");
+        }
+
+        private void buttonNoAC_Click(object sender, EventArgs e)
+        {
+            setDestination("");
+        }
+
         private void addDigit(string strDigit)
         {
             if (m_strDestination.Length < DESTINATION_MAXLEN)
@@ -260,7 +339,6 @@ namespace ReplyCall
         /// </summary>
         public void UCRecept_KeyDown(object sender, KeyEventArgs e)
         {
-            Control key = null;
             Keys code = e.KeyCode;
             if (code >= Keys.NumPad0 && code <= Keys.NumPad9)
             {
@@ -301,12 +379,22 @@ namespace ReplyCall
             sendMsgDataGridView.Rows[idx].Selected = true;
         }
 
+        private void sendMsgDataGridView_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
+            sendMsgDataGridView.ClearSelection();
+        }
+
         // No message is chosen when the screen opens.
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
             sendMsgDataGridView.CurrentCell = null;
             sendMsgDataGridView.ClearSelection();
+        }
+
+        private void control_MouseMove(object sender, MouseEventArgs e)
+        {
+            OnMouseMoved();
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -323,7 +411,8 @@ namespace ReplyCall
             }
         }
         #endregion
-            #region 呼出
+
+        #region 呼出
         private void buttonCall_Click(object sender, EventArgs e)
         {
             procCall();
@@ -377,24 +466,12 @@ namespace ReplyCall
             m_uiWaitId = buttonConfResp.getButtonSts() ? ReceiveEventArgs.ID_CALL_ACK : ReceiveEventArgs.ID_CALL_RSP;
 
             // Both sends can block for seconds: they run on a worker while the screen keeps painting.
-            uint uiRet = 0;
-            WaitThread wait = new WaitThread();
-            wait.Start(() =>
-            {
-                try
-                {
-                    uiRet = Program.commCmn.SendCALL_REQ(uiDestination, bGateNo);
-                    if (Program.commCmn.fAndon)
-                    {
-                        Program.commCmn.SendAndonDisplayData(uiDestination, bGateNo, Program.refDataParam.strAndonDiviceNo, Program.refDataParam.strAndonCharAttribute);
-                    }
-                }
-                finally
-                {
-                    wait.setEnd();
-                }
-            });
-            if (uiRet != 0)
+            m_uiCallNo = uiDestination;
+            m_bCallGateNo = bGateNo;
+            m_uiCallRet = 0;
+            m_waitCall = new WaitThread();
+            m_waitCall.Start(new WaitThread.ThreadFunc(sendCall));
+            if (m_uiCallRet != 0)
             {
                 m_fWaiting = false;
                 ReplyMessageBox.AfterApiMessageBoxOk();
@@ -406,6 +483,25 @@ namespace ReplyCall
                 m_frmWait.DispProc();
                 m_frmWait.Dispose();
                 m_frmWait = null;
+            }
+        }
+
+        /// <summary>
+        /// The sends of procCall, on the worker of m_waitCall.
+        /// </summary>
+        private void sendCall()
+        {
+            try
+            {
+                m_uiCallRet = Program.commCmn.SendCALL_REQ(m_uiCallNo, m_bCallGateNo);
+                if (Program.commCmn.fAndon)
+                {
+                    Program.commCmn.SendAndonDisplayData(m_uiCallNo, m_bCallGateNo, Program.refDataParam.strAndonDiviceNo, Program.refDataParam.strAndonCharAttribute);
+                }
+            }
+            finally
+            {
+                m_waitCall.setEnd();
             }
         }
 
@@ -424,7 +520,7 @@ namespace ReplyCall
             }
             if (InvokeRequired)
             {
-                BeginInvoke(new ProcClose(() => dispReply(uiId, uiNo, strPCName)));
+                BeginInvoke(new dispReplyDele(dispReply), uiId, uiNo, strPCName);
             }
             else
             {
