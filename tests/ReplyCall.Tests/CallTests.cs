@@ -16,6 +16,7 @@ namespace ReplyCall.Tests
         readonly int port;
         readonly Form form = new Form();
         readonly UCRecept uc;
+        readonly DialogAnswerer answer = new DialogAnswerer();   // a dialog fails the test, never waits
 
         public CallTests()
         {
@@ -37,6 +38,7 @@ namespace ReplyCall.Tests
 
         public void Dispose()
         {
+            answer.Dispose();
             form.Dispose();
             Program.serverComApi.StopServerComm();
             Program.apiSerial.Closing();
@@ -99,27 +101,25 @@ namespace ReplyCall.Tests
             Assert.Contains(repainted, r => r.Contains(States.GetRowDisplayRectangle(0, false)));
             Reply(pc, "@011C3007\r\n");
             Assert.True(Ui.Pump(() => States.Rows[0].Cells["State"].Value == States.bmpStateConfResp));
+            Assert.Empty(answer.Messages);
         }
 
         [Fact]
         public void Call_ChecksDestinationAndMessageBeforeSending()
         {
-            using (var answer = new DialogAnswerer())
-            {
-                Key(Keys.Return);                             // nothing typed
-                Assert.True(Ui.Pump(() => answer.Messages.Count == 1));
-                Type(Keys.D0, Keys.Return);                   // 0 is outside 1-500
-                Assert.True(Ui.Pump(() => answer.Messages.Count == 2));
-                Type(Keys.Delete, Keys.D5, Keys.D0, Keys.D1, Keys.Return);
-                Assert.True(Ui.Pump(() => answer.Messages.Count == 3));
-                Type(Keys.Back, Keys.Return);                 // 50, but no message chosen
-                Assert.True(Ui.Pump(() => answer.Messages.Count == 4));
-                Assert.Equal(new[] {
-                    constMessage.MSG_PART_WARMSG_DESTINATION_NOT_INPUT,
-                    constMessage.MSG_PART_WARMSG_DESTINATION_OUTRANGE,
-                    constMessage.MSG_PART_WARMSG_DESTINATION_OUTRANGE,
-                    constMessage.MSG_PART_WARMSG_SENDMSG_NOT_SELECT }, answer.Messages);
-            }
+            Key(Keys.Return);                                 // nothing typed
+            Assert.True(Ui.Pump(() => answer.Messages.Count == 1));
+            Type(Keys.D0, Keys.Return);                       // 0 is outside 1-500
+            Assert.True(Ui.Pump(() => answer.Messages.Count == 2));
+            Type(Keys.Delete, Keys.D5, Keys.D0, Keys.D1, Keys.Return);
+            Assert.True(Ui.Pump(() => answer.Messages.Count == 3));
+            Type(Keys.Back, Keys.Return);                     // 50, but no message chosen
+            Assert.True(Ui.Pump(() => answer.Messages.Count == 4));
+            Assert.Equal(new[] {
+                constMessage.MSG_PART_WARMSG_DESTINATION_NOT_INPUT,
+                constMessage.MSG_PART_WARMSG_DESTINATION_OUTRANGE,
+                constMessage.MSG_PART_WARMSG_DESTINATION_OUTRANGE,
+                constMessage.MSG_PART_WARMSG_SENDMSG_NOT_SELECT }, answer.Messages);
             Assert.Equal(0, States.Rows.Count);
         }
 
@@ -138,6 +138,7 @@ namespace ReplyCall.Tests
             onReceive.Invoke(uc, new object[] { this, new ReceiveEventArgs("", 0) { RECEVIER_No = 13 } });
             Ui.Pump(() => false, 300);
             Assert.Same(States.bmpStateNG, States.Rows[0].Cells["State"].Value);
+            Assert.Empty(answer.Messages);
         }
     }
 }
