@@ -8,7 +8,7 @@ namespace ReplyCall
     /// On-screen tenkey "4" label that swaps to a pressed image on click and reverts after
     /// BUTTON_TIMER milliseconds.
     /// </summary>
-    class buttonNo4 : Label
+    partial class buttonNo4 : Label
     {
         private const int BUTTON_TIMER = 200;
 
