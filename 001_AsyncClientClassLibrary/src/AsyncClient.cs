@@ -51,6 +51,10 @@ namespace AsyncClientClassLibrary
         /// 閉じる？
         /// </summary>
         private bool close = false;       
+        /// <summary>
+        /// EUC-JP decoder of the running receive loop
+        /// </summary>
+        private Decoder decoder;
   
         /// <summary>
         /// 接続
@@ -83,17 +87,19 @@ namespace AsyncClientClassLibrary
                 // Establish the remote endpoint for the socket.
                 var remoteEp = new IPEndPoint(IPAddress.Parse(szAddress), iPortNo);
 
+                // A socket left from an earlier start is released first.
+                Close();
                 // Create a TCP/IP socket.
                 listener = new Socket(AddressFamily.InterNetwork,
                     SocketType.Stream, ProtocolType.Tcp);
 
                 // Connect to the remote endpoint.
+                connected.Reset();
                 listener.BeginConnect(remoteEp, OnConnectCallback, listener);
 
                 // Waits at most 100 ms for OnConnectCallback to set the event. A slower connect is
-                // treated as failure and the socket is dropped. Because the event is never reset,
-                // once any connect has succeeded, later calls return true at once even if the new
-                // connect is still pending.
+                // treated as failure and the socket is dropped. The event is reset before each
+                // connect, so only this connect can end the wait.
                 if (connected.WaitOne(TimeOut, false) == false)
                 {
                     // タイムアウト
@@ -198,6 +204,7 @@ namespace AsyncClientClassLibrary
                 // Receive uses the socket as it is at call time. StartClient must have succeeded
                 // first, or listener is null and the call fails, returning false.
                 var state = new StateObject(listener, -1);
+                decoder = Encoding.GetEncoding(20932).GetDecoder();
                 // Async Receive
                 state.Listener.BeginReceive(state.Buffer, 0, state.BufferSize, 0, ReceiveCallback, state);
             }
@@ -235,12 +242,16 @@ namespace AsyncClientClassLibrary
                 var size = state.Listener.EndReceive(result);
                 if (size > 0)
                 {
-                    // Code page 20932 is EUC-JP. Each chunk is decoded by itself, so a multibyte
-                    // character split across two receives decodes as separate fragments.
-                    state.Append(Encoding.GetEncoding(20932).GetString(state.Buffer, 0, size));
+                    // Code page 20932 is EUC-JP. The decoder keeps the first bytes of a multibyte
+                    // character split across two receives until the rest arrives.
+                    var chars = new char[decoder.GetCharCount(state.Buffer, 0, size)];
+                    decoder.GetChars(state.Buffer, 0, size, chars, 0);
+                    state.Append(new string(chars));
                     // 受信コールバック
                     var received = MessageReceived;
-                    if (received != null)
+                    // A chunk that only starts a character has no text yet, and is not the
+                    // empty text of a closed link.
+                    if (received != null && chars.Length > 0)
                     {
                         received(this, state.Text);
                     }
@@ -298,10 +309,8 @@ namespace AsyncClientClassLibrary
             {
                 // Async Send
                 var data = Encoding.GetEncoding(20932).GetBytes(msg);
-                // The flag is stored per instance, not per send. Overlapping sends can report the
-                // close value of the last call to Send instead of their own.
-                this.close = close;
-                listener.BeginSend(data, 0, data.Length, 0, SendCallback, listener);
+                // The flag travels with its own send, so overlapping sends each report their own.
+                listener.BeginSend(data, 0, data.Length, 0, SendCallback, Tuple.Create(listener, close));
             }
             catch (SocketException)
             {
@@ -335,7 +344,8 @@ namespace AsyncClientClassLibrary
             try
             {
                 // Async Stateを取得します。
-                var client = (Socket)result.AsyncState;
+                var sendState = (Tuple<Socket, bool>)result.AsyncState;
+                var client = sendState.Item1;
                 // End the operation.
                 client.EndSend(result);
                 // コールバック
@@ -344,7 +354,7 @@ namespace AsyncClientClassLibrary
                 {
                     // The close flag is only passed through to the handler. This class does not
                     // close the socket after the send.
-                    messageSubmitted(this, this.close);
+                    messageSubmitted(this, sendState.Item2);
                 }
                 // send signal.
                 if (sent != null)
@@ -387,6 +397,11 @@ namespace AsyncClientClassLibrary
                 // 受信を無効化
                 if (IsConnected() == false)
                 {
+                    // Nothing to shut down, but the socket is still released.
+                    if (listener != null)
+                    {
+                        listener.Close();
+                    }
                     return;
                 }
                 // Shutdown

@@ -88,6 +88,52 @@ namespace ReplyCall.Tests
         }
 
         [Fact]
+        public void J9_AsyncClientStartsAgainDecodesSplitCharactersAndReleasesItsSocket()
+        {
+            TestEnv.Init();                                   // code page 20932, as Program.Main
+            var board = new TcpListener(IPAddress.Loopback, 0);
+            board.Start();
+            int port = ((IPEndPoint)board.LocalEndpoint).Port;
+            var texts = new System.Collections.Concurrent.BlockingCollection<string>();
+            var client = new AsyncClientClassLibrary.AsyncClient();
+            client.MessageReceived += (a, m) => texts.Add(m);
+            var other = new AsyncClientClassLibrary.AsyncClient();
+            try
+            {
+                Assert.True(client.StartClient("127.0.0.1", port));
+                var accept = board.AcceptTcpClientAsync();
+                Assert.True(accept.Wait(5000));
+                Assert.True(client.Receive());
+                byte[] kanji = Encoding.GetEncoding("euc-jp").GetBytes("行");
+                var s = accept.Result.GetStream();
+                s.Write(kanji, 0, 1);
+                System.Threading.Thread.Sleep(300);           // the second byte in another receive
+                s.Write(kanji, 1, 1);
+                string text;
+                Assert.True(texts.TryTake(out text, 5000));
+                Assert.Equal("行", text);
+
+                // a later start to a port where nothing listens fails
+                Assert.False(client.StartClient("127.0.0.1", TestSupport.FreePort()));
+
+                // a link the board has cut is still released
+                Assert.True(other.StartClient("127.0.0.1", port));
+                accept = board.AcceptTcpClientAsync();
+                Assert.True(accept.Wait(5000));
+                accept.Result.Close();
+                Assert.True(TestSupport.WaitFor(() => !other.IsConnected()));
+                other.Dispose();
+                var socket = TestEnv.Field<Socket>(other, "listener");
+                Assert.Throws<System.ObjectDisposedException>(() => socket.Available);
+            }
+            finally
+            {
+                client.Dispose();
+                board.Stop();
+            }
+        }
+
+        [Fact]
         public void ChkAndonIni_RefusesBadSettings()
         {
             Assert.True(Build(string.Format(AndonIni, 4001)).fAndon);
