@@ -262,10 +262,11 @@ namespace ClassServerComm
                 //イベントの関連付け
                 this.SetCALL_REQRsvEvent(this.GetCALL_REQRsvEvent());
 
-                // Signals left over from an earlier send are cleared so they cannot end this wait
-                // at once. The cancel event is not reset here.
+                // Signals left over from an earlier send, a cancel among them, are cleared so they
+                // cannot end this wait at once.
                 _CALL_RSPrcvEv.Reset();
                 _TimeoutEv_CALL_RSP.Reset();
+                _SuspendedEv_CALL_RSP.Reset();
                 //タイムアウト時刻までシグナルを監視する配列
                 AutoResetEvent[] waithandle = new AutoResetEvent[3];
                 waithandle[0] = this._CALL_RSPrcvEv;
@@ -296,11 +297,16 @@ namespace ClassServerComm
                         case 0:
                             TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：CALL_RSPイベント受信", "");
                             // A reply for a different number is ignored and the loop keeps
-                            // waiting. arg is written under the mutex in CatchCALL_RSP but read
-                            // here without it.
-                            if (arg.REMOTORECEVER_NO == this.REMOTERECV_REVNO)
+                            // waiting. arg is taken under the mutex it is written with in
+                            // CatchCALL_RSP, so number and PC name come from one reply.
+                            InsideRcvEventArgs rcvArg;
+                            lock (_ServerComAPI_Mutex)
                             {
-                                RcvCALL_RSPProc(0, true, arg.RECEIVER_PCNAME, (int)arg.REMOTORECEVER_NO);
+                                rcvArg = arg;
+                            }
+                            if (rcvArg.REMOTORECEVER_NO == this.REMOTERECV_REVNO)
+                            {
+                                RcvCALL_RSPProc(0, true, rcvArg.RECEIVER_PCNAME, (int)rcvArg.REMOTORECEVER_NO);
                                 TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：タイマー停止（CALL_REP）", "");
                                 blljudge = false;
                             }
@@ -435,7 +441,10 @@ namespace ClassServerComm
 
                 {
                     aplRcvEvent = this.GetEvent();
-                    aplRcvEvent(this, _RcvEventArgs);
+                    if (aplRcvEvent != null)
+                    {
+                        aplRcvEvent(this, _RcvEventArgs);
+                    }
                 }
             }
             return SERVERRRET_ERROR.NOERROR;

@@ -59,9 +59,10 @@ namespace ClassServerComm
                 // clients.
                 myListener.Listen(CREANTE_MAX);
                 intAcceptflag = true;
+                // The list is set before the accept thread starts, so the first client finds it.
+                this.subpcDictList = subpcDictList;
                 tMain = new Thread(new ThreadStart(Round));
                 tMain.Start();
-                this.subpcDictList = subpcDictList;
 
                 return 0;
             }
@@ -270,9 +271,9 @@ namespace ClassServerComm
                 int x;
                 string time_str;
                 byte[] buf;
-                // This loop keeps running while either the phase is not 4 or accepting is still
-                // enabled. It ends only when both hold.
-                while ((state.comphase != 4) ||
+                // This loop runs while the client is connected (delList sets phase 4 when it
+                // goes) and accepting is still enabled. Either one ends it.
+                while ((state.comphase != 4) &&
                        (true == intAcceptflag))
                 {
                     // The send loop polls every 50 ms. When getCallReqest returns 1, a call
@@ -439,10 +440,18 @@ namespace ClassServerComm
         // 送信（終了処理）
         private void ReqestWriteCallback(IAsyncResult ar)
         {
-            StateObject state = (StateObject)ar.AsyncState;
-            Socket handler = state.workSocket;
-            handler.EndSend(ar);
-            state.comphase = 2;
+            try
+            {
+                StateObject state = (StateObject)ar.AsyncState;
+                Socket handler = state.workSocket;
+                handler.EndSend(ar);
+                state.comphase = 2;
+            }
+            catch (Exception ex)
+            {
+                // A client that dropped during the send is removed by its receive path.
+                TraceLog.Instance.WriteLine("T00000000", "★★ReqestWriteCallback:002", "呼出要求の送信完了コールバックで例外発生:" + ex.Message);
+            }
         }
 
         // 送信（終了処理）
@@ -577,8 +586,8 @@ namespace ClassServerComm
 
         /// <summary>
         /// Raises the application event for an acknowledgement only while events are enabled
-        /// through setEventForApl. The same receiver number fills both REMOTORECEVER_NO and
-        /// RECEVIER_No.
+        /// through setEventForApl and a handler is set. The same receiver number fills both
+        /// REMOTORECEVER_NO and RECEVIER_No.
         /// </summary>
         private UInt32 RcvRCV_ACKProc(string strPCName, string strRecvNo)
         {
@@ -598,7 +607,10 @@ namespace ClassServerComm
                     _RcvEventArgs.RECEIVER_REMOTOFLG = true;
                     _RcvEventArgs.RECEVIER_GateNo = 0;
                     _RcvEventArgs.RECEVIER_ChNo = 0;
-                    _aplRcvEvent(this, _RcvEventArgs);
+                    if (_aplRcvEvent != null)
+                    {
+                        _aplRcvEvent(this, _RcvEventArgs);
+                    }
                 }
                 return 0;
             }

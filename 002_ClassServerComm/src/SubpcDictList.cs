@@ -39,10 +39,9 @@ namespace ClassServerComm
                     // socket stays even when its IP address matches.
                     if ((arrList[i].strIPaddress == stateObject.strIPaddress) && (arrList[i].workSocket == null))
                     {
-                        // After RemoveAt the index is not stepped back, so the entry that moves
-                        // into slot i is not checked. If two stale entries sit next to each other,
-                        // one of them survives.
+                        // The index steps back, so the entry that moves into slot i is checked too.
                         arrList.RemoveAt(i);
+                        i--;
                     }
                 }
 

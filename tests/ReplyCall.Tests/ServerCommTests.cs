@@ -60,6 +60,11 @@ namespace ReplyCall.Tests
                 Assert.Equal(1u, e.Id);
                 Assert.Equal(7, e.REMOTORECEVER_NO);
                 Assert.Equal("PC-A", e.RECEIVER_PCNAME.Trim());
+
+                // the PC's own thread ends when it disconnects
+                var thread = (System.Threading.Thread)typeof(ServerComm).GetField("sr_threads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(api);
+                pc.Close();
+                Assert.True(TestSupport.WaitFor(() => !thread.IsAlive));
             }
             finally
             {
@@ -85,6 +90,43 @@ namespace ReplyCall.Tests
                 Assert.True(events.TryTake(out e, 5000));
                 Assert.Equal(2u, e.Id);
                 Assert.Equal(12u, e.RECEVIER_No);
+            }
+            finally
+            {
+                api.StopServerComm();
+            }
+        }
+
+        [Fact]
+        public void J8_CallMadeWhileTheLastReplyIsReportedIsStillAwaited()
+        {
+            var api = new ServerComAPI();
+            var list = new SubpcDictList();
+            var events = new BlockingCollection<ReceiveEventArgs>();
+            int port = TestSupport.FreePort();
+            api.StartServerComm(list, port, 10, 0);
+            var start = System.DateTime.Now;
+            // the report of 7 still runs when the call to 8 cancels the last wait (2.5 s after 7)
+            api.SetEvent((o, e) =>
+            {
+                if (e.REMOTORECEVER_NO == 7) System.Threading.Thread.Sleep(System.Math.Max(0, (int)(start.AddSeconds(3) - System.DateTime.Now).TotalMilliseconds));
+                events.Add(e);
+            });
+            try
+            {
+                var pc = ConnectPc(port, "PC-C", list, 0);
+                api.SendCALL_REQ(7, 0x0A);
+                Assert.Equal("@013S20070A\r\n", TestSupport.ReadLine(pc, Sjis));
+                Send(pc, "@011C2007\r\n");
+                api.SendCALL_REQ(8, 0x0A);
+                Assert.Equal("@013S20080A\r\n", TestSupport.ReadLine(pc, Sjis));
+                Send(pc, "@011C2008\r\n");
+                ReceiveEventArgs e;
+                Assert.True(events.TryTake(out e, 5000));
+                Assert.Equal(7, e.REMOTORECEVER_NO);
+                Assert.True(events.TryTake(out e, 5000));
+                Assert.Equal(0u, e.Id);
+                Assert.Equal(8, e.REMOTORECEVER_NO);
             }
             finally
             {
