@@ -301,8 +301,8 @@ namespace ReplyCall
         #region " StartClientComm "			
 
         /// <summary>
-        /// Creates a fresh AsyncClient on every call. The previous one is expected to have been
-        /// disposed by EndClientComm. The address is kept so the 10 s timer can reconnect later.
+        /// Creates a fresh AsyncClient on every call, after disposing one that is left. The
+        /// address is kept so the 10 s timer can reconnect later.
         /// </summary>
         public bool StartClientComm(string strDviceNo, string strServerIp, int iServerPort)
         {
@@ -320,6 +320,11 @@ namespace ReplyCall
             m_phase = (int)matrixPhase.phaseWaitForInitialize;
 
             m_eventData = (int)matrixEvent.eventInitialize;
+            // The client of a failed earlier attempt is released before the next one.
+            if (asyncClient != null)
+            {
+                asyncClient.Dispose();
+            }
             asyncClient = new AsyncClient();
             asyncClient.Connected += tClient_OnConnected;
             asyncClient.MessageReceived += tClient_OnReceiveData;
@@ -534,22 +539,21 @@ namespace ReplyCall
             // Receive is started before the phase changes, so the board's replies are collected
             // from the start.
             asyncClient.Receive();
-            if (m_phase == (int)matrixPhase.phaseWaitForInitialize)
+            // The phase is checked and set under one lock.
+            lock (_Mutex)
             {
-
-                // The phase check above runs outside the lock. Only the assignment is guarded.
-                lock (_Mutex)
+                if (m_phase == (int)matrixPhase.phaseWaitForInitialize)
                 {
 
                     m_phase = (int)matrixPhase.phaseWaitSend;
+
                 }
+                else
+                {
 
-            }
-            else
-            {
-
-                string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
-                REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
+                    string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
+                    REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
+                }
             }
 
         }
@@ -586,147 +590,148 @@ namespace ReplyCall
         /// </summary>
         private void tClient_OnReceiveData(IAsyncClient asyncClient, string strWork)
         {
-            try
+            // Runs on the socket thread: the same lock as SendData and the timer handlers
+            // keeps phase and timers from changing under a timeout.
+            lock (_Mutex)
             {
-                if (m_phase == (int)matrixPhase.phaseWaitErazeResponse || m_phase == (int)matrixPhase.phaseWaitSendResponse)
+                try
                 {
-                    if (m_phase == (int)matrixPhase.phaseWaitErazeResponse)
-                        Timer_ErazeWait2.Stop();
-                    else
-                        Timer_DataWait2.Stop();
-
-
-                    //　レスポンス(正常はACK,異常はNAK)を受けた場合
-                    byte[] resArray = System.Text.Encoding.GetEncoding("euc-jp").GetBytes(strWork);
-                    // A valid reply is exactly 5 bytes in euc-jp, with ACK or NAK in the fourth
-                    // byte (index 3).
-                    if (resArray.Length == 5 && resArray[3] == ACK)
+                    if (m_phase == (int)matrixPhase.phaseWaitErazeResponse || m_phase == (int)matrixPhase.phaseWaitSendResponse)
                     {
-                        m_eventData = (int)matrixEvent.eventReceiveResponseOK;
+                        if (m_phase == (int)matrixPhase.phaseWaitErazeResponse)
+                            Timer_ErazeWait2.Stop();
+                        else
+                            Timer_DataWait2.Stop();
 
-                        // Only an ACK to display data restarts the one-shot erase timer and
-                        // notifies the caller. An ACK to an erase command just returns to idle.
-                        if (this.m_phase == (int)matrixPhase.phaseWaitSendResponse)
+
+                        //　レスポンス(正常はACK,異常はNAK)を受けた場合
+                        byte[] resArray = System.Text.Encoding.GetEncoding("euc-jp").GetBytes(strWork);
+                        // A valid reply is exactly 5 bytes in euc-jp, with ACK or NAK in the fourth
+                        // byte (index 3).
+                        if (resArray.Length == 5 && resArray[3] == ACK)
                         {
-                            if (iGErazeTimeValue != 0)
+                            m_eventData = (int)matrixEvent.eventReceiveResponseOK;
+
+                            // Only an ACK to display data restarts the one-shot erase timer and
+                            // notifies the caller. An ACK to an erase command just returns to idle.
+                            if (this.m_phase == (int)matrixPhase.phaseWaitSendResponse)
                             {
-                                TimerEvent_Eraze.Start();	// 定周期データ送信用タイマ
-                            }
+                                if (iGErazeTimeValue != 0)
+                                {
+                                    TimerEvent_Eraze.Start();	// 定周期データ送信用タイマ
+                                }
                             
-                            // 呼び出し元である AndonCall に ok メッセージを伝える
-                            // AndonCall が RecvResponceData を実行すると RecvResponceData が ok メッセージを
-                            // Parsed メソッドへ伝える。 これがOCX での ResponceData に対応する部分
-                            var handler = this.MessageReceived;
-                            if (handler != null)
-                            {
-                                handler(this, "OK");
+                                // 呼び出し元である AndonCall に ok メッセージを伝える
+                                // AndonCall が RecvResponceData を実行すると RecvResponceData が ok メッセージを
+                                // Parsed メソッドへ伝える。 これがOCX での ResponceData に対応する部分
+                                var handler = this.MessageReceived;
+                                if (handler != null)
+                                {
+                                    handler(this, "OK");
+                                }
                             }
+
+                            m_phase = (int)matrixPhase.phaseWaitSend;
+
+                            string strReport = Util.ChangeControlDataToASC(strWork);
+                            AndonTelegramLog.Instance.WriteLine("RECV " + strReport);
                         }
-
-                        m_phase = (int)matrixPhase.phaseWaitSend;
-
-                        string strReport = Util.ChangeControlDataToASC(strWork);
-                        AndonTelegramLog.Instance.WriteLine("RECV " + strReport);
-                    }
-                    else if (resArray.Length == 5 && resArray[3] == NAK)
-                    {
-                        m_eventData = (int)matrixEvent.eventReceiveResponseNG;
-
-                        if (this.m_phase == (int)matrixPhase.phaseWaitSendResponse)
+                        else if (resArray.Length == 5 && resArray[3] == NAK)
                         {
-                            // 呼び出し元である AndonCall に ng メッセージを伝える
-                            var handler = this.MessageReceived;
-                            if (handler != null)
+                            m_eventData = (int)matrixEvent.eventReceiveResponseNG;
+
+                            if (this.m_phase == (int)matrixPhase.phaseWaitSendResponse)
                             {
-                                handler(this, "NG");
+                                // 呼び出し元である AndonCall に ng メッセージを伝える
+                                var handler = this.MessageReceived;
+                                if (handler != null)
+                                {
+                                    handler(this, "NG");
+                                }
                             }
+                            string strReport = Util.ChangeControlDataToASC(strWork);
+                            AndonTelegramLog.Instance.WriteLine("RECV " + strReport);
+
+                            // A NAK to either command drops the connection and retries in 10 s. Only a
+                            // NAK to display data is reported to the caller as "NG".
+                            m_phase = (int)matrixPhase.phaseWaitForInitialize;
+                            this.EndClientComm();
+                            Timer_Wait10.Start();   // 10s 後にクライアント再生成
+                        
+
+
                         }
-                        string strReport = Util.ChangeControlDataToASC(strWork);
-                        AndonTelegramLog.Instance.WriteLine("RECV " + strReport);
+                        else if (strWork == "")
+                        {
+                            // 行燈表示器との切断処理を行う。
+                            AndonTelegramLog.Instance.WriteLine("RECV 電文無し");
+                            m_eventData = (int)matrixEvent.eventSokectDisconnect;
+                            m_phase = (int)matrixPhase.phaseWaitForInitialize;
+                            EndClientComm();
+                            Timer_Wait10.Start();   // 10s 後にクライアント再生成
+                        }
+                        else
+                        {
+                            string strReport = Util.ChangeControlDataToASC(strWork);
+                            AndonTelegramLog.Instance.WriteLine("RECV " + strReport);
 
-                        // A NAK to either command drops the connection and retries in 10 s. Only a
-                        // NAK to display data is reported to the caller as "NG".
-                        m_phase = (int)matrixPhase.phaseWaitForInitialize;
-                        this.EndClientComm();
-                        Timer_Wait10.Start();   // 10s 後にクライアント再生成
-                        
+                            string strMessage = "受信電文エラー:{" + strReport + "}";
 
+                            AndonErrorLog.Instance.WriteLine(strMessage);
+                        }
 
-                    }
-                    else if (strWork == "")
-                    {
-                        // 行燈表示器との切断処理を行う。
-                        AndonTelegramLog.Instance.WriteLine("RECV 電文無し");
-                        m_eventData = (int)matrixEvent.eventSokectDisconnect;
-                        m_phase = (int)matrixPhase.phaseWaitForInitialize;
-                        EndClientComm();
-                        Timer_Wait10.Start();   // 10s 後にクライアント再生成
                     }
                     else
                     {
-                        string strReport = Util.ChangeControlDataToASC(strWork);
-                        AndonTelegramLog.Instance.WriteLine("RECV " + strReport);
+                        // Data arriving when no reply is expected cancels every pending timer,
+                        // including the periodic erase.
+                        Timer_ErazeWait2.Stop();
+                        Timer_DataWait2.Stop();
+                        if (iGErazeTimeValue != 0)
+                        {
+                            TimerEvent_Eraze.Stop();    // 定周期データ送信用タイマ
+                        }
+                        if (strWork == "")
+                        {
+                            //　行燈表示器との切断処理を行う。
+                            m_eventData = (int)matrixEvent.eventSokectDisconnect;
+                            m_phase = (int)matrixPhase.phaseWaitForInitialize;
+                            EndClientComm();
+                            Timer_Wait10.Start();   //　10s 後にクライアント再生成
+                            string strMessage = "受信電文0Byte受信（行燈表示器から通信切断）";
+                            AndonErrorLog.Instance.WriteLine(strMessage);
+                        }
+                        else
+                        {
+                            m_eventData = (int)matrixEvent.eventReceiveResponseData;
+                            string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
+                            REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
+                        
+                            string strReport = Util.ChangeControlDataToASC(strWork);
+                            AndonTelegramLog.Instance.WriteLine("RECV " + strReport);
 
-                        string strMessage = "受信電文エラー:{" + strReport + "}";
+                            strMessage = "マトリックス異常の受信電文:{" + strReport + "}";
+                            AndonErrorLog.Instance.WriteLine(strMessage);
+                        }
 
-                        AndonErrorLog.Instance.WriteLine(strMessage);
+
+
                     }
 
                 }
-                else
+                catch (Exception e)
                 {
-                    // Data arriving when no reply is expected cancels every pending timer,
-                    // including the periodic erase.
-                    Timer_ErazeWait2.Stop();
-                    Timer_DataWait2.Stop();
-                    if (iGErazeTimeValue != 0)
-                    {
-                        TimerEvent_Eraze.Stop();    // 定周期データ送信用タイマ
-                    }
-                    if (strWork == "")
-                    {
-                        //　行燈表示器との切断処理を行う。
-                        m_eventData = (int)matrixEvent.eventSokectDisconnect;
-                        m_phase = (int)matrixPhase.phaseWaitForInitialize;
-                        EndClientComm();
-                        Timer_Wait10.Start();   //　10s 後にクライアント再生成
-                        string strMessage = "受信電文0Byte受信（行燈表示器から通信切断）";
-                        AndonErrorLog.Instance.WriteLine(strMessage);
-                    }
-                    else
-                    {
-                        m_eventData = (int)matrixEvent.eventReceiveResponseData;
-                        string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
-                        REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
-                        
-                        string strReport = Util.ChangeControlDataToASC(strWork);
-                        AndonTelegramLog.Instance.WriteLine("RECV " + strReport);
+                    REPLYCOMMON.AndonErrorLog.Instance.WriteLine("例外異常受信電文:(" + e.Message + ")");
+                    m_phase = (int)matrixPhase.phaseWaitForInitialize;
+                    EndClientComm();    // timer 含めて初期化をかける
 
-                        strMessage = "マトリックス異常の受信電文:{" + strReport + "}";
-                        AndonErrorLog.Instance.WriteLine(strMessage);
-                    }
-
-
-
-                }
-
-            }
-            catch (Exception e)
-            {
-                REPLYCOMMON.AndonErrorLog.Instance.WriteLine("例外異常受信電文:(" + e.Message + ")");
-                m_phase = (int)matrixPhase.phaseWaitForInitialize;
-                EndClientComm();    // timer 含めて初期化をかける
-
-                // Stopping first restarts the full 10 s interval even if the timer was already
-                // running.
-                Timer_Wait10.Stop();   // 念のため停止して
-                Timer_Wait10.Start();   //　10s 後にクライアント再生成
+                    // Stopping first restarts the full 10 s interval even if the timer was already
+                    // running.
+                    Timer_Wait10.Stop();   // 念のため停止して
+                    Timer_Wait10.Start();   //　10s 後にクライアント再生成
                 
+                }
             }
-
-
-
-
         }
 
         #endregion

@@ -206,8 +206,8 @@ namespace ReplyCall
 
         /// <summary>
         /// Sends a call request over every enabled link, serial first. A non-zero status from the
-        /// serial send returns at once, so the server is not sent to. Returns 0 when every enabled
-        /// link was sent to.
+        /// serial send returns at once, so the server is not sent to; one from the server send is
+        /// returned too. Returns 0 when every enabled link was sent to.
         /// </summary>
         public uint SendCALL_REQ(uint RecvNo,byte GateNo)
         {
@@ -231,7 +231,6 @@ namespace ReplyCall
             {
                 Program.serverComApi.EnableReceiveEvent();
                 sts = serverComApi.SendCALL_REQ(RecvNo, GateNo);
-                sts = 0;
                 if (sts != 0)
                 {
                     return sts;
@@ -245,8 +244,8 @@ namespace ReplyCall
 
         /// <summary>
         /// Lights the lamp board for one call. Returns 0 on an OK reply and 1 on NG, on a send
-        /// failure, on a timeout or when not connected. It also returns 0 without sending when the
-        /// gate does not match the register code.
+        /// failure, on a timeout, on an exception or when not connected. It also returns 0 without
+        /// sending when the gate does not match the register code.
         /// </summary>
         public uint SendAndonDisplayData(uint RecvNo, byte GateNo, string strAndonDiviceNo, string strAndonCharAttribute)
         {
@@ -300,7 +299,7 @@ namespace ReplyCall
             }
             catch (Exception)
             {
-                return 0;
+                return 1;
             }
             return 0;
         }
@@ -468,7 +467,7 @@ namespace ReplyCall
             }
             catch (Exception)
             {
-                return 0;
+                return 1;
             }
         }
     }

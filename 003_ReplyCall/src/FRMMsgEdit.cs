@@ -452,9 +452,9 @@ namespace ReplyCall
             if ("0".Equals(tmpmsg.Substring(0, 1)))
             {
                 ReplyMessageBox.WarningMessageBoxOk("先頭文字'0'を削除し登録します。");
-                // A single leading zero is dropped from the typed text, so "0A" becomes "A". The
-                // duplicate check below runs on the shortened code.
-                strMsgCd = this.txtMsgCd.Text.ToString().Substring(1, this.txtMsgCd.Text.ToString().Length - 1);
+                // A single leading zero is dropped from the converted code, so "0a" becomes "A". The
+                // duplicate check below runs on the shortened code in its stored form.
+                strMsgCd = strMsgCd.Substring(1, strMsgCd.Length - 1);
             }
             // コードは既に存在するか
             bool bRet = m_clsSendMsg.chkMsgCd(strMsgCd);

@@ -154,6 +154,8 @@ namespace ReplyCall
 
             // Blocks until CloseProc closes the form.
             ShowDialog();
+            // The picture box does not release its image itself.
+            um.Dispose();
         }
         #endregion
 

@@ -99,8 +99,8 @@ namespace ReplyCall
         /// </returns>
         public static uint getIniResolution(bool bAutoFlag=false)
         {
-            // The first call decides the cached resolution; bAutoFlag on this first call also
-            // overrides a non-zero setting with the screen-based value.
+            // The first call decides the cached resolution; bAutoFlag on this first call then
+            // lowers a non-zero setting to fit the screen, as on later calls.
             if (!m_IniResoGet)
             {
                 // Raised before the read so a failure is not retried on later calls.
@@ -118,7 +118,7 @@ namespace ReplyCall
                 }
                 // A setting of 0 means "pick from the primary screen"; both width and height must
                 // reach a tier for it to be chosen, so 1920x900 gives middle.
-                if (m_uiResolution == 0 || bAutoFlag)
+                if (m_uiResolution == 0)
                 {
                     int iScreenWidth = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
                     int iScreenHeight = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
@@ -140,12 +140,14 @@ namespace ReplyCall
                     }
 
                 }
-                // The first call returns here; the bAutoFlag downgrade below only runs on later
-                // calls.
-                return (m_uiResolution);
+                // Without bAutoFlag the first call returns here.
+                if (!bAutoFlag)
+                {
+                    return (m_uiResolution);
+                }
             }
-            // On later calls bAutoFlag can only lower the cached tier to fit the screen, never
-            // raise it, and the lowered value stays cached for every later caller.
+            // bAutoFlag can only lower the cached tier to fit the screen, never raise it, and the
+            // lowered value stays cached for every later caller.
             if (bAutoFlag)
             {
                 // 外部 ("0"の場合はその場の情報に合わせて取得)
@@ -293,7 +295,7 @@ namespace ReplyCall
                                                           btnResize.Location.Y * iHeightPercent / 1000000);
                 // ラベルサイズの設定
                 btnResize.Size = new System.Drawing.Size(btnResize.Size.Width * iWidthPercent / 1000000,
-                                                         btnResize.Size.Height * iWidthPercent / 1000000);
+                                                         btnResize.Size.Height * iHeightPercent / 1000000);
             }
             else
             {
@@ -603,9 +605,10 @@ namespace ReplyCall
         public static System.Drawing.Font chgFont(System.Drawing.Font clsFont, uint uintOwnResolution=3)
         {
             // Returns the same Font instance when no scaling is needed, so callers must not
-            // dispose the result separately from the original.
+            // dispose the result separately from the original. A style with no font of its own
+            // (null) keeps inheriting one.
             int iPercent = getRatio(uintOwnResolution);
-            if (iPercent == 100) return clsFont;          // 変更なし
+            if (iPercent == 100 || clsFont == null) return clsFont;          // 変更なし
  
             clsFont.GetHeight();
             // Scales the line height in pixels, for example 20 px at 200 gives 40 px.

@@ -95,8 +95,8 @@ namespace ReplyCall
 
         private void Timer_Tick(object sender, EventArgs e)
         {
-            // Only this key's Tick stops the timer without disposing it.
             tTimer.Stop();
+            tTimer.Dispose();
 
             this.Image = m_bmpCallOff;
 

@@ -57,7 +57,13 @@ namespace ReplyCall
             // entries of pstrFileName, or the array lookup throws.
             Bitmap pcImg = new Bitmap(this.GetType(), pstrFileName[ResizeFrm.getResoIdx()]);
 
+            // The image it replaces is released.
+            Image oldImage = this.Image;
             this.Image  = (Image)pcImg;
+            if (oldImage != null)
+            {
+                oldImage.Dispose();
+            }
             // The label is made two pixels wider and taller than the image, which is drawn from
             // the top left.
             this.Size   = new Size(pcImg.Size.Width+2,pcImg.Size.Height+2);

@@ -61,8 +61,13 @@ namespace ReplyCall
         {
             //画面サイズにあわせた画像の取得
             Bitmap wkBitmap = new Bitmap(this.GetType(), pstrFileName[ResizeFrm.getResoIdx()]);
-            //画像を表示
+            //画像を表示 (the one it replaces is released)
+            Image oldImage = this.Image;
             this.Image = wkBitmap;
+            if (oldImage != null)
+            {
+                oldImage.Dispose();
+            }
             //サイズ設定
             this.Size = new Size(wkBitmap.Size.Width + 2, wkBitmap.Size.Height + 2);
             //オブジェクト位置設定

@@ -55,5 +55,17 @@ namespace ReplyCall.Tests
                 }
             }
         }
+
+        [Fact]
+        public void J1_GridsOfTheLargeTierScaleToTheSmallOneWithoutRowFonts()
+        {
+            TestEnv.Init();                                          // small tier (Resolution=3)
+            var grid = new System.Windows.Forms.DataGridView();
+            grid.Width = 400;
+            ResizeFrm.chgObject(grid, 1, false);                     // rows without a font of their own
+            Assert.Equal(200, grid.Width);
+            ResizeFrm.chgDataGridObject(grid, 1);
+            Assert.Equal(100, grid.Width);
+        }
     }
 }
