@@ -77,6 +77,8 @@ namespace REPLYCOMMON
                 Receive_queue.SetReceiveEvent(this._ReceiveEvent);
 
                 this._record = new byte[8];
+                // Set here, not when the loop starts, so a stop asked for before then is kept.
+                this._threadSts = 1;
                 // One args object is reused for every app notification, so handlers must copy any
                 // values they need to keep.
                 this._RcvEventArgs = new ReceiveEventArgs("", 0);
@@ -198,16 +200,13 @@ namespace REPLYCOMMON
 
         /// <summary>
         /// Blocking loop meant for a dedicated thread. It leaves only when SetThreadAbort sets
-        /// status 2 and signals the event, or when an exception escapes, which is logged and ends
-        /// the loop for good.
+        /// status 2 and signals the event. A record that throws is logged and skipped.
         /// </summary>
         public void CatchReceive()
         {
             try
             {
                 UInt32 Ret = 0;     //関数用戻り値
-
-                this._threadSts = 1;
 
                 for (; ; )
                 {
@@ -224,45 +223,57 @@ namespace REPLYCOMMON
                     // drained fully before waiting again.
                     while (_ReceiveQueue.Count() != 0)
                     {
-                        this._record = this._ReceiveQueue.RcvDequeue();
-                        // Every branch reads index 2 and the handlers read up to index 6, so a
-                        // record shorter than 7 bytes throws and ends this loop.
-                        _record_length = _record.Length;
+                        // A record that fails (too short, or a handler that throws) is logged
+                        // and the loop goes on with the next one.
+                        try
+                        {
+                            this._record = this._ReceiveQueue.RcvDequeue();
+                            // Every branch reads index 2 and the handlers read up to index 6, so a
+                            // record shorter than 7 bytes throws; the catch below logs it.
+                            _record_length = _record.Length;
 
-                        //通信要求の応答と判断して、呼出し元のスレッドを再開させる
-                        if (_record[2] == CALL_REQMsg.CMD_CALL_RSP)
-                        {
-                            Ret = RcvCALL_RSPProc();
-                            //リターンログ出力して処理継続
-                            if (Ret != 0)
+                            //通信要求の応答と判断して、呼出し元のスレッドを再開させる
+                            if (_record[2] == CALL_REQMsg.CMD_CALL_RSP)
                             {
-                                ErrorLog.Instance.WriteLine("F00000000", "ControlProc_CatchReceive:001", "");
+                                Array.Copy(_record, _CALL_RSP_data, _CALL_RSP_data.Length);
+                                Ret = RcvCALL_RSPProc();
+                                //リターンログ出力して処理継続
+                                if (Ret != 0)
+                                {
+                                    ErrorLog.Instance.WriteLine("F00000000", "ControlProc_CatchReceive:001", "");
+                                }
+                            }
+                            else if (_record[2] == CALL_REQMsg.CMD_RCV_ACK)
+                            {
+                                Array.Copy(_record, _RCV_ACK_data, _RCV_ACK_data.Length);
+                                Ret = RcvRCV_ACKProc();
+                                //リターンログ出力して処理継続
+                                if (Ret != 0)
+                                {
+                                    ErrorLog.Instance.WriteLine("F00000000", "ControlProc_CatchReceive:002", "");
+                                }
+                            }
+                            else if (_record[2] == CALL_REQMsg.CMD_CONNECTION_RSP)
+                            {
+                                Array.Copy(_record, _CONNECTION_RSP_data, _CONNECTION_RSP_data.Length);
+                                Ret = RcvCONNECTION_RSPProc();
+                                //リターンログ出力して処理継続
+                                if (Ret != 0)
+                                {
+                                    ErrorLog.Instance.WriteLine("F00000000", "ControlProc_CatchReceive:003", "");
+                                }
+                            }
+                            else
+                            {
+                                // Unknown commands are logged and dropped; the loop keeps running.
+                                ErrorLog.Instance.WriteLine("F90000003", "ControlProc_CatchReceive:022", "受信メッセージが、CALL_RSP、RCV_ACK、CONNECTION_RSPProcでない "
+                                                    + SerialLow.ByteToString(_record[2])
+                                                    );
                             }
                         }
-                        else if (_record[2] == CALL_REQMsg.CMD_RCV_ACK)
+                        catch (Exception ex)
                         {
-                            Ret = RcvRCV_ACKProc();
-                            //リターンログ出力して処理継続
-                            if (Ret != 0)
-                            {
-                                ErrorLog.Instance.WriteLine("F00000000", "ControlProc_CatchReceive:002", "");
-                            }
-                        }
-                        else if (_record[2] == CALL_REQMsg.CMD_CONNECTION_RSP)
-                        {
-                            Ret = RcvCONNECTION_RSPProc();
-                            //リターンログ出力して処理継続
-                            if (Ret != 0)
-                            {
-                                ErrorLog.Instance.WriteLine("F00000000", "ControlProc_CatchReceive:003", "");
-                            }
-                        }
-                        else
-                        {
-                            // Unknown commands are logged and dropped; the loop keeps running.
-                            ErrorLog.Instance.WriteLine("F90000003", "ControlProc_CatchReceive:022", "受信メッセージが、CALL_RSP、RCV_ACK、CONNECTION_RSPProcでない "
-                                                + SerialLow.ByteToString(_record[2])
-                                                );
+                            ErrorLog.Instance.WriteLine("F90000005", "[" + ex.Source + ":" + ex.StackTrace + "]", "[" + EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
                         }
                     }
                 }
@@ -335,17 +346,9 @@ namespace REPLYCOMMON
                 }
                 else
                 {
-                    // Code page 932 is used only to make the trace text. Each number goes in as
-                    // the first of two bytes, with a zero second byte.
-                    System.Text.Encoding winEnc = System.Text.Encoding.GetEncoding(932);
-
-                    byte[] bRev_No = new byte[2];
-                    byte[] bGate_No = new byte[2];
-                    bRev_No[0] = RECV_REVNO;
-                    bGate_No[0] = RECV_GATE_NO;
-
-                    string strRev_No = winEnc.GetString(bRev_No);
-                    string strGate_No = winEnc.GetString(bGate_No);
+                    // The trace shows the awaited numbers in decimal.
+                    string strRev_No = RECV_REVNO.ToString();
+                    string strGate_No = RECV_GATE_NO.ToString();
 
                     TraceLog.Instance.WriteLine("T00000000", "★★CatchReceive:CALL_RSP受信イベントSET", "読み捨て送信機番号:" + strRev_No + "読み捨てゲート番号:" + strGate_No);
                 }
@@ -367,23 +370,27 @@ namespace REPLYCOMMON
             // InsideReceiveイベントセット
             if (this._isSetEventForApl)
             {
-                //RCV_ACK通知用アプリイベントセット
-                this._RcvEventArgs.Id = 1;
-                this._RcvEventArgs.RECEVIER_No = _record[3];
-                this._RcvEventArgs.RECEVIER_GateNo = _record[4];
-                if (this._RcvEventArgs.RECEVIER_GateNo == 0xCC)
+                // The args object is shared by both paths: fill and hand it on under one lock.
+                lock (this._RcvEventArgs)
                 {
-                    TraceLog.Instance.WriteLine("T00000000", "★★★CatchReceive:RCV_ACK受信イベントSET", "(0xCC）受信");
-                }
-                this._RcvEventArgs.RECEVIER_ChNo = _record[6];
+                    //RCV_ACK通知用アプリイベントセット
+                    this._RcvEventArgs.Id = 1;
+                    this._RcvEventArgs.RECEVIER_No = _record[3];
+                    this._RcvEventArgs.RECEVIER_GateNo = _record[4];
+                    if (this._RcvEventArgs.RECEVIER_GateNo == 0xCC)
+                    {
+                        TraceLog.Instance.WriteLine("T00000000", "★★★CatchReceive:RCV_ACK受信イベントSET", "(0xCC）受信");
+                    }
+                    this._RcvEventArgs.RECEVIER_ChNo = _record[6];
 
-                // Channels above 10 move the receiver number up by 250, so channel 11 with
-                // receiver 3 reports 253.
-                if (this._RcvEventArgs.RECEVIER_ChNo > 10)
-                {
-                    this._RcvEventArgs.RECEVIER_No = this._RcvEventArgs.RECEVIER_No + 250;
+                    // Channels above 10 move the receiver number up by 250, so channel 11 with
+                    // receiver 3 reports 253.
+                    if (this._RcvEventArgs.RECEVIER_ChNo > 10)
+                    {
+                        this._RcvEventArgs.RECEVIER_No = this._RcvEventArgs.RECEVIER_No + 250;
+                    }
+                    this._aplRcvEvent(this, this._RcvEventArgs);//受信イベントを呼ぶ
                 }
-                this._aplRcvEvent(this, this._RcvEventArgs);//受信イベントを呼ぶ
             }
             return 0;
         }
@@ -401,22 +408,26 @@ namespace REPLYCOMMON
             if (this._isSetEventForApl)
             {
 
-                if (ErrNo == 0)
+                // The args object is shared by both paths: fill and hand it on under one lock.
+                lock (this._RcvEventArgs)
                 {
-                    this._RcvEventArgs.Id = 0;
-                }
-                else
-                {
-                    this._RcvEventArgs.Id = ErrNo;
-                }
+                    if (ErrNo == 0)
+                    {
+                        this._RcvEventArgs.Id = 0;
+                    }
+                    else
+                    {
+                        this._RcvEventArgs.Id = ErrNo;
+                    }
 
-                this._RcvEventArgs.RECEVIER_No = uiRecv_RevNo;
-                this._RcvEventArgs.RECEVIER_GateNo = Recv_GateNo;
-                this._RcvEventArgs.RECEVIER_ChNo = Recv_bCh_NO;
-                this._RcvEventArgs.RECEIVER_REMOTOFLG = bRemotoflg;
-                this._RcvEventArgs.RECEIVER_PCNAME = strPCName;
+                    this._RcvEventArgs.RECEVIER_No = uiRecv_RevNo;
+                    this._RcvEventArgs.RECEVIER_GateNo = Recv_GateNo;
+                    this._RcvEventArgs.RECEVIER_ChNo = Recv_bCh_NO;
+                    this._RcvEventArgs.RECEIVER_REMOTOFLG = bRemotoflg;
+                    this._RcvEventArgs.RECEIVER_PCNAME = strPCName;
 
-                this._aplRcvEvent(this, this._RcvEventArgs);//受信イベントを呼ぶ
+                    this._aplRcvEvent(this, this._RcvEventArgs);//受信イベントを呼ぶ
+                }
             }
             return 0;
         }

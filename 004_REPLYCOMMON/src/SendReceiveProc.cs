@@ -50,6 +50,8 @@ namespace REPLYCOMMON
                 // The queue gets this object's event so that SndEnqueue wakes the sending loop.
                 // Without this call, items would be queued but never sent.
                 _Send_queue = Send_queue;
+                // Set here, not when the thread starts, so a stop asked for before then is kept.
+                _thread_status = LOOP_EXIT;
                 _SendQueueEvent = new System.Threading.AutoResetEvent(false);
                 _Send_queue.SetEvent(_SendQueueEvent);
 
@@ -78,7 +80,6 @@ namespace REPLYCOMMON
         public void ThdSendMessage()
         {
             bool active_flg = true;
-            _thread_status = LOOP_EXIT;
             try
             {
                 while (active_flg)

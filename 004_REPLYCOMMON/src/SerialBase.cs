@@ -411,11 +411,12 @@ namespace REPLYCOMMON
                 int iReTryCount = 0;
                 
                 _ControlProc.SetCALL_REQRsvEvent(_CALL_RSP_ReceiveEvent);
-                // Resetting clears any signal left from an earlier sequence. _SuspendedEv_CALL_RSP
-                // is not reset, so a suspend set before this point ends the wait at once.
+                // Resetting clears any signal left from an earlier sequence, a suspend meant for
+                // the one before among them.
                 _CALL_RSPrcvEv.Reset();
                 _ErrorrcvEv_CALL_RSP.Reset();
                 _TimeoutEv_CALL_RSP.Reset();
+                _SuspendedEv_CALL_RSP.Reset();
                 // WaitAny returns the array index, so this order fixes the case numbers below: 0
                 // response, 1 error, 2 timeout, 3 suspend.
                 System.Threading.AutoResetEvent[] lEvents_CALL_RSP = 
@@ -435,8 +436,9 @@ namespace REPLYCOMMON
                 {
                     ErrorLog.Instance.WriteLine("F00000000", "SerialBase_ReceiveRCV_RSPSeqence:001", "");
                     // If the queue cannot be reached, the driver is told of an internal error. No
-                    // wait takes place.
-                    _ControlProc.RcvCALL_RSPProc((uint)REVNO, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
+                    // wait takes place, and no CALL_RSP is awaited any more.
+                    _ControlProc.SetCALL_REQRsvEvent(null);
+                    _ControlProc.RcvCALL_RSPProc((uint)lui_Sender_CONNECTstatus, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
                     return;
                 }
 
@@ -672,6 +674,7 @@ namespace REPLYCOMMON
 				if (0 != lui_rc)
 				{
 					ErrorLog.Instance.WriteLine("F00000000", "ServerComAPI:SerialBase_SearchSenderCHNO:001", "");
+					_ControlProc.SetCONNECTIONL_RSPRsvEvent(null);
 					return 1;
 				}
 

@@ -85,6 +85,7 @@ namespace REPLYCOMMON
         /// </summary>
         private byte[] _data;
         private int _data_length;
+        private readonly object _MatrixLock = new object();
 
 
         // ===========================================
@@ -145,6 +146,8 @@ namespace REPLYCOMMON
             // throws NullReferenceException.
             _serialPort.Dispose();
             _serialPort = null;
+            // The timeout timer is released with the port.
+            _Timer.Dispose();
         }
 
         //オブジェクトの内部プロパティを参照する
@@ -310,8 +313,8 @@ namespace REPLYCOMMON
                 // 読み込んだデータを格納するための配列を宣言
                 byte[] bufferdRead = new byte[bytesToRead];
 
-                //バッファからデータを読み込み
-                _serialPort.Read(bufferdRead, 0, bytesToRead);
+                //バッファからデータを読み込み (only the bytes Read returns are data)
+                Array.Resize(ref bufferdRead, _serialPort.Read(bufferdRead, 0, bytesToRead));
 
                 foreach (byte singleByte in bufferdRead){ 
                     // Timeout 3 means "not a timeout". Only 2 takes the timeout branch.
@@ -331,31 +334,35 @@ namespace REPLYCOMMON
         private void ReceiveData_Matrix(byte receive_data, uint Timeout)
         {
             // Sorts each byte into one of three events: E1 for the ST byte, E3 for a timeout, and
-            // E2 for any other byte. It then dispatches on the current state.
-            try{
-                // The returned string is discarded.
-                ByteToString(receive_data);
-
-                // ST is tested before the timeout flag, so a timeout with the dummy byte 0 still
-                // reaches the timeout branch.
-                if (receive_data == DATA_ST ){   
-                    ReceiveData_Matrix_ST(receive_data);
-                    return;
-                }
-
-                // Catch_Timeout passes 2 with a dummy byte of 0.
-                if (Timeout == 2){
-                    ReceiveData_Matrix_Timeout(receive_data);
-                    return;
-                }
-
-                ReceiveData_Matrix_NotST(receive_data);
-                return;
-            }
-            catch (Exception e)
+            // E2 for any other byte. It then dispatches on the current state, under a lock shared
+            // by the receive thread and the timeout.
+            lock (_MatrixLock)
             {
-                // O-ZSTLOWシリアル通信スレッドの受信部で例外が発生しました。common/serial_ctl_l.c 269行目
-                ErrorLog.Instance.WriteLine("F90000005", "[" + e.Source + ":" + e.StackTrace + "]", "[" + EXCEPTION.HResult(e).ToString("X8") + "]" + e.Message);
+                try{
+                    // The returned string is discarded.
+                    ByteToString(receive_data);
+
+                    // ST is tested before the timeout flag, so a timeout with the dummy byte 0 still
+                    // reaches the timeout branch.
+                    if (receive_data == DATA_ST ){   
+                        ReceiveData_Matrix_ST(receive_data);
+                        return;
+                    }
+
+                    // Catch_Timeout passes 2 with a dummy byte of 0.
+                    if (Timeout == 2){
+                        ReceiveData_Matrix_Timeout(receive_data);
+                        return;
+                    }
+
+                    ReceiveData_Matrix_NotST(receive_data);
+                    return;
+                }
+                catch (Exception e)
+                {
+                    // O-ZSTLOWシリアル通信スレッドの受信部で例外が発生しました。common/serial_ctl_l.c 269行目
+                    ErrorLog.Instance.WriteLine("F90000005", "[" + e.Source + ":" + e.StackTrace + "]", "[" + EXCEPTION.HResult(e).ToString("X8") + "]" + e.Message);
+                }
             }
         }
 
@@ -476,9 +483,8 @@ namespace REPLYCOMMON
         private void ReceivedDataS1E1(byte data, ref System.Timers.Timer Timer)
         {
             // Resets the buffer pointers so that a new ST always starts a fresh telegram at offset
-            // 0. _data_length, which is shared with the send path, is also reset here.
+            // 0. _data_length belongs to the send path and is left alone.
             _record_leng = 0;                                           // 電文受信バッファ初期化
-            _data_length = 0;                                           // 送信データ格納バッファ
             _data_culm = 0;                                             // データ累積位置初期化
             try
             {
@@ -778,7 +784,7 @@ namespace REPLYCOMMON
             // The timer is stopped so it cannot fire again. It is then restarted only by the next
             // ST.
             _Timer.Stop();                                  // タイムアウトタイマ停止    
-            // This runs on a timer thread, so it can interleave with ReceivedData with no lock.
+            // This runs on a timer thread; ReceiveData_Matrix takes the lock ReceivedData takes.
             ReceiveData_Matrix(0, 2);                       // S1-E3:dummy parameter 処理は上位でツリー構造判断済
         }
 

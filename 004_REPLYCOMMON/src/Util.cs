@@ -501,9 +501,14 @@ namespace REPLYCOMMON
         /// <returns></returns>
         public static System.Drawing.Image CreateImage(string filename)
         {
-            System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-            System.Drawing.Image img = System.Drawing.Image.FromStream(fs);
-            fs.Close();
+            System.Drawing.Image img;
+            // An image from a stream needs that stream for its whole life: a copy is returned, so
+            // the file is closed on every path.
+            using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+            using (System.Drawing.Image src = System.Drawing.Image.FromStream(fs))
+            {
+                img = new System.Drawing.Bitmap(src);
+            }
             return img;
         }
 
@@ -558,19 +563,20 @@ namespace REPLYCOMMON
         /// <returns>選択した色</returns>
         public static System.Drawing.Color SelectColor(System.Drawing.Color initColor)
         {
-            var colorDialog = new ColorDialog();
+            using (var colorDialog = new ColorDialog())
+            {
+                //色の初期値を設定する
+                colorDialog.Color = initColor;
+                //純色から色を選択することはできない
+                colorDialog.AllowFullOpen = false;
+                //純色のみを設定できないように指定
+                colorDialog.SolidColorOnly = true;
 
-            //色の初期値を設定する
-            colorDialog.Color = initColor;
-            //純色から色を選択することはできない
-            colorDialog.AllowFullOpen = false;
-            //純色のみを設定できないように指定
-            colorDialog.SolidColorOnly = true;
+                // ダイアログを表示する
+                colorDialog.ShowDialog();
 
-            // ダイアログを表示する
-            colorDialog.ShowDialog();
-
-            return colorDialog.Color;
+                return colorDialog.Color;
+            }
         }
 
 
@@ -607,8 +613,8 @@ namespace REPLYCOMMON
             uint uiOffset = BitConverter.ToUInt32(bBmpWB, 10);
 
 
-            // ビットマップデータサイズの取得
-            uint uiBitmapSize = (uiWidth * uiHeight) / 8;
+            // ビットマップデータサイズの取得 (whole bytes per row)
+            uint uiBitmapSize = ((uiWidth + 7) / 8) * uiHeight;
 
             //データ取得領域を初期化
             bCnvDat = new byte[(int)uiBitmapSize];
@@ -616,10 +622,10 @@ namespace REPLYCOMMON
             // 出力用の一時バッファを初期化
             int iOutPotsion = 0;
             int iPoints = 0;
-            // iMod is the number of data bytes per row, rounded down, so bits past a multiple of 8
-            // are dropped. BMP rows are padded to 4 bytes. For example width 40 gives iMod 5 and
-            // iLoopOver 8.
-            int iMod = (int)uiWidth / 8;
+            // iMod is the number of data bytes per row, rounded up, so a last byte that is only
+            // partly used is kept. BMP rows are padded to 4 bytes. For example width 40 gives iMod
+            // 5 and iLoopOver 8, and width 33 the same.
+            int iMod = ((int)uiWidth + 7) / 8;
             int iLoopOver = ((iMod % 4) == 0) ? iMod : ((iMod / 4) + 1) * 4;
 
             while (iPoints < bBmpWB.Length - uiOffset)

@@ -4,13 +4,12 @@ using System.IO.Ports; //System.IO.Portsnamaspace追加
 namespace REPLYCOMMON
 {
     /// <summary>
-    /// The stream and the flag are static, so every instance shares them and only the port opened
-    /// most recently is tracked.
+    /// Each instance keeps the stream and the flag of its own port.
     /// </summary>
     class pritadorSerialPort:SerialPort
     {
-        private static System.IO.Stream openedBaseStream;
-        private static bool bDispose;
+        private System.IO.Stream openedBaseStream;
+        private bool bDispose;
 
         /// <summary>
         /// シリアルポート強制ボードを外したかどうか

@@ -121,6 +121,35 @@ namespace ReplyCall.Tests
         }
 
         [Fact]
+        public void ControlProc_GoesOnReceivingAfterAHandlerFails()
+        {
+            var events = new BlockingCollection<uint[]>();
+            var serial = Open(events);
+            bool first = true;
+            serial.SetEvent((o, e) =>
+            {
+                if (first)
+                {
+                    first = false;
+                    throw new System.InvalidOperationException("handler fails once");
+                }
+                events.Add(new[] { e.Id, e.RECEVIER_No });
+            });
+            try
+            {
+                Feed(serial, Frame(0x41, 7, 0x0A, 0, 3));
+                Feed(serial, Frame(0x41, 8, 0x0A, 0, 3));
+                uint[] e;
+                Assert.True(events.TryTake(out e, 3000));
+                Assert.Equal(new uint[] { 1, 8 }, e);
+            }
+            finally
+            {
+                serial.Closing();
+            }
+        }
+
+        [Fact]
         public void SerialLow_KeepsOnlyWellFormedFrames()
         {
             var queue = new Receive_queue();
@@ -197,6 +226,8 @@ namespace ReplyCall.Tests
             Assert.True(box.Drops(Keys.A));
             Assert.True(box.Drops(Keys.OemPeriod));
             Assert.True(box.Drops(Keys.D5 | Keys.Shift));
+            Assert.False(box.Drops(Keys.V | Keys.Control));         // paste, checked in WM_PASTE
+            Assert.False(box.Drops(Keys.Home));
         }
 
         [Fact]
@@ -207,6 +238,22 @@ namespace ReplyCall.Tests
             Assert.False(box.Drops(Keys.OemPeriod));
             Assert.False(box.Drops(Keys.Decimal));
             Assert.True(box.Drops(Keys.A));
+            Assert.False(box.Drops(Keys.V | Keys.Control));
+            Assert.False(box.Drops(Keys.End));
+        }
+
+        [Fact]
+        public void MonochromeBitmapOfAWidthNotAMultipleOf8KeepsEachRowsLastByte()
+        {
+            // a 33x2 1-bit BMP: rows of 5 data bytes padded to 8, bottom row first
+            var bmp = new byte[62 + 16];
+            System.BitConverter.GetBytes(62).CopyTo(bmp, 10);
+            System.BitConverter.GetBytes(33).CopyTo(bmp, 18);
+            System.BitConverter.GetBytes(2).CopyTo(bmp, 22);
+            new byte[] { 1, 2, 3, 4, 5, 0, 0, 0, 6, 7, 8, 9, 10, 0, 0, 0 }.CopyTo(bmp, 62);
+            byte[] rows;
+            Assert.Equal((uint)FuncResult.F_OK, Util.convBMPBWtoPritador(bmp, out rows));
+            Assert.Equal(new byte[] { 6, 7, 8, 9, 10, 1, 2, 3, 4, 5 }, rows);   // top row first
         }
 
         [Fact]

@@ -24,7 +24,7 @@ namespace NumericPeriodTextBoxComponent
         [DllImport("Imm32.dll", SetLastError = true)]
         public static extern IntPtr ImmGetContext(IntPtr hWnd);
 
-        [DllImport("Imm32.dll")]
+        [DllImport("Imm32.dll", CharSet = CharSet.Unicode)]
         static extern int ImmGetCompositionStringW(IntPtr himc, int dwIndex, StringBuilder lpBuf, int dwBufLen);
 
         [DllImport("imm32.dll")]
@@ -73,10 +73,12 @@ namespace NumericPeriodTextBoxComponent
                             //失敗したら、入力パターン制限が効かなくなるけど
                             //はじくしかない
                             int s = ImmGetCompositionStringW(c, GCS_RESULTSTR, null, 0);
-                            // The first call with a null buffer returns the required size, and the
-                            // second call fills the buffer.
+                            // The first call with a null buffer returns the required size in bytes,
+                            // and the second call fills the buffer with no terminator, so only
+                            // s / 2 characters are the text.
                             StringBuilder ret = new StringBuilder(s);
                             ImmGetCompositionStringW(c, GCS_RESULTSTR, ret, ret.Capacity);
+                            ret.Length = Math.Min(ret.Length, s / 2);
                             // The context is released on every path before the text is checked.
                             ImmReleaseContext(Handle, c);
 
@@ -161,10 +163,12 @@ namespace NumericPeriodTextBoxComponent
                 || (e.KeyCode == Keys.Delete) || (e.KeyCode == Keys.Back)
                 || (e.KeyCode == Keys.Tab)
                 || (e.KeyCode == Keys.Left) || (e.KeyCode == Keys.Right)
-                || (e.KeyCode == Keys.Up) || (e.KeyCode == Keys.Down))
+                || (e.KeyCode == Keys.Up) || (e.KeyCode == Keys.Down)
+                || (e.KeyCode == Keys.Home) || (e.KeyCode == Keys.End) || e.Control)
             {
-                // Navigation and editing keys pass through. Both period keys are allowed, so more
-                // than one '.' can be typed.
+                // Navigation and editing keys and the Ctrl shortcuts pass through (a paste is
+                // checked in WM_PASTE). Both period keys are allowed, so more than one '.' can be
+                // typed.
                 e.Handled = false;
             }
             else

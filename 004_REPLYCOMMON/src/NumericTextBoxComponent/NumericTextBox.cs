@@ -37,7 +37,7 @@ namespace NumericTextBoxComponent
         [DllImport("Imm32.dll", SetLastError = true)]
         public static extern IntPtr ImmGetContext(IntPtr hWnd) ;
 
-        [DllImport("Imm32.dll")]
+        [DllImport("Imm32.dll", CharSet = CharSet.Unicode)]
         private static extern int ImmGetCompositionStringW(IntPtr himc, int dwIndex, StringBuilder lpBuf, int dwBufLen);
 
         [DllImport("imm32.dll")]
@@ -67,6 +67,8 @@ namespace NumericTextBoxComponent
                         int dwSize = ImmGetCompositionStringW(hIMC, GCS_RESULTSTR, null, 0);
                         StringBuilder buffer = new StringBuilder(dwSize);
                         ImmGetCompositionStringW(hIMC, GCS_RESULTSTR, buffer, buffer.Capacity);
+                        // The text has no terminator: only its dwSize / 2 characters count.
+                        buffer.Length = Math.Min(buffer.Length, dwSize / 2);
                         // The context must be released on every path, so that happens before the
                         // match.
                         ImmReleaseContext(this.Handle, hIMC);
@@ -156,9 +158,10 @@ namespace NumericTextBoxComponent
                 e.Handled = false;
                 return;
             }
-            // カーソル移動キー
+            // カーソル移動キー, and the Ctrl shortcuts (a paste is checked in WM_PASTE)
             if (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right
-                || e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)
+                || e.KeyCode == Keys.Up || e.KeyCode == Keys.Down
+                || e.KeyCode == Keys.Home || e.KeyCode == Keys.End || e.Control)
             {
                 e.Handled = false;
                 return;
