@@ -81,11 +81,12 @@ namespace ReplyCall.Tests
                 Press(new FRMMsgEdit(list), "eb", "y", "btnAdd", answer);   // b and d in lower case
                 Program.refDataParam.iSpecificMsgCodeType = 1;              // other types: upper case
                 Press(new FRMMsgEdit(list), "cd", "z", "btnAdd", answer);
-                // the leading zero goes from the stored form: "01a" is the 1A already there
-                Assert.False(Press(new FRMMsgEdit(list), "01a", "w", "btnAdd", answer).fRefreshe);
+                // the leading zero goes from the stored form: a second "0e" is the E already there
+                Press(new FRMMsgEdit(list), "0e", "w", "btnAdd", answer);
+                Assert.False(Press(new FRMMsgEdit(list), "0e", "v", "btnAdd", answer).fRefreshe);
                 Assert.Equal("入力された番号は既に存在します。", answer.Messages[answer.Messages.Count - 1]);
             }
-            Assert.Equal("1A,テスト\r\nEb,y\r\nCD,z\r\n", System.IO.File.ReadAllText(Csv));
+            Assert.Equal("1A,テスト\r\nEb,y\r\nCD,z\r\nE,w\r\n", System.IO.File.ReadAllText(Csv));
         }
     }
 }
