@@ -48,10 +48,6 @@ namespace AsyncClientClassLibrary
         /// </summary>
         private Socket listener;
         /// <summary>
-        /// 閉じる？
-        /// </summary>
-        private bool close = false;       
-        /// <summary>
         /// EUC-JP decoder of the running receive loop
         /// </summary>
         private Decoder decoder;
