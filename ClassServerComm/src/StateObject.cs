@@ -4,7 +4,7 @@ using System.Net.Sockets;
 namespace ClassServerComm 
 {
     /// <summary>
-    // StateObject 的实现
+    /// State of one client connection
     /// </summary>
     public class StateObject
     {
