@@ -261,15 +261,13 @@ namespace ClassServerComm
                 // already finds its entry.
                 subpcDictList.addList(state);
 
-                byte[] buffer = new byte[100];
-
                 // データ受信待ち開始（準備）
-                handler.BeginReceive(state.buffer, 0, 100, 0, new AsyncCallback(ReadWrite), state);
+                handler.BeginReceive(state.buffer, 0, StateObject.BUFFER_SIZE, 0, new AsyncCallback(ReadWrite), state);
 
-                string str_reqpcname;
-                string send_Traid;
+                string str_recvno;
+                string str_message;
                 int x;
-                string time_str;
+                string send_data;
                 byte[] buf;
                 // This loop runs while the client is connected (delList sets phase 4 when it
                 // goes) and accepting is still enabled. Either one ends it.
@@ -277,18 +275,20 @@ namespace ClassServerComm
                        (true == intAcceptflag))
                 {
                     // The send loop polls every 50 ms. When getCallReqest returns 1, a call
-                    // request is pending for this client and its target name and id are returned.
-                    x = subpcDictList.getCallReqest(state, out str_reqpcname, out send_Traid);
+                    // request is pending for this client and its receiver number and message code
+                    // are returned.
+                    x = subpcDictList.getCallReqest(state, out str_recvno, out str_message);
                     if (x == 1)
                     {
                         subpcDictList.setTime(state);
-                        time_str = CALL_REQEST_DATA;
-                        // The template "@013S2***##\r\n" gets the first 3 chars of the PC name and
-                        // the first 2 of the id: 6+3+2+2 = 13 bytes, matching its length field.
-                        // Shorter inputs make Substring throw, which ends this thread.
-                        time_str = time_str.Replace("***", str_reqpcname.Substring(0, 3));
-                        time_str = time_str.Replace("##", send_Traid.Substring(0, 2));
-                        buf = System.Text.Encoding.GetEncoding("SHIFT-JIS").GetBytes(time_str);
+                        send_data = CALL_REQEST_DATA;
+                        // The template "@013S2***##\r\n" gets the first 3 chars of the receiver
+                        // number and the first 2 of the message code: 6+3+2+2 = 13 bytes, matching
+                        // its length field. Shorter inputs make Substring throw, which ends this
+                        // thread.
+                        send_data = send_data.Replace("***", str_recvno.Substring(0, 3));
+                        send_data = send_data.Replace("##", str_message.Substring(0, 2));
+                        buf = System.Text.Encoding.GetEncoding("SHIFT-JIS").GetBytes(send_data);
                         state.workSocket.BeginSend(buf, 0, buf.Length, 0, new AsyncCallback(ReqestWriteCallback), state);
                         // The request is cleared as soon as the send is posted, so a later poll
                         // does not send it twice. Phase 3 marks a send in progress.
@@ -338,7 +338,7 @@ namespace ClassServerComm
                     {
                         // Every path that keeps the connection must post the next BeginReceive.
                         // Otherwise nothing more is ever read from this client.
-                        handler.BeginReceive(state.buffer, 0, 100, 0, new AsyncCallback(ReadWrite), state);
+                        handler.BeginReceive(state.buffer, 0, StateObject.BUFFER_SIZE, 0, new AsyncCallback(ReadWrite), state);
                         return;
                     }
 
@@ -383,7 +383,7 @@ namespace ClassServerComm
                     {
                         TraceLog.Instance.WriteLine("T00000000", "★★ReadWrite:005", "電文フォーマット異常（種別不明）");
                     }
-                    handler.BeginReceive(state.buffer, 0, 100, 0, new AsyncCallback(ReadWrite), state);
+                    handler.BeginReceive(state.buffer, 0, StateObject.BUFFER_SIZE, 0, new AsyncCallback(ReadWrite), state);
                 }
                 else
                 {
