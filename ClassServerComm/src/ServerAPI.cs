@@ -212,12 +212,12 @@ namespace ClassServerComm
                 if ((m_threads.ThreadState == System.Threading.ThreadState.Running) || (m_threads.ThreadState == System.Threading.ThreadState.WaitSleepJoin))
                 {
                     SuspendedCALL_REQ();
-                    TraceLog.Instance.WriteLine("T00000000", "★★" + "SendCALL_REQ:001：サスペンド", "");
+                    TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "SendCALL_REQ:001：サスペンド", "");
                 }
 
                 if (!m_threads.Join(SLEEPT2))
                 {
-                    TraceLog.Instance.WriteLine("T00000000", "★★" + "SendCALL_REQ:002非同期ソケット接続待ちスレッド強制終了", "");
+                    TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "SendCALL_REQ:002非同期ソケット接続待ちスレッド強制終了", "");
 
                     m_threads.Abort();
                     m_threads.Join();
@@ -284,7 +284,7 @@ namespace ClassServerComm
                 if (CALL_WAIT_TIME != 0)
                 {
                     _Timer_CALL_RSP.Interval = CALL_WAIT_TIME;
-                    TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:ReceiveRCV_RSPSeqence：タイマー開始", "");
+                    TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:ReceiveRCV_RSPSeqence：タイマー開始", "");
                     _Timer_CALL_RSP.Start();
                 }
 
@@ -295,7 +295,7 @@ namespace ClassServerComm
                     switch (id)
                     {
                         case 0:
-                            TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：CALL_RSPイベント受信", "");
+                            TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：CALL_RSPイベント受信", "");
                             // A reply for a different number is ignored and the loop keeps
                             // waiting. arg is taken under the mutex it is written with in
                             // CatchCALL_RSP, so number and PC name come from one reply.
@@ -307,12 +307,12 @@ namespace ClassServerComm
                             if (rcvArg.REMOTORECEVER_NO == this.REMOTERECV_REVNO)
                             {
                                 RcvCALL_RSPProc(0, true, rcvArg.RECEIVER_PCNAME, (int)rcvArg.REMOTORECEVER_NO);
-                                TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：タイマー停止（CALL_REP）", "");
+                                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：タイマー停止（CALL_REP）", "");
                                 blljudge = false;
                             }
                             break;
                         case 1:
-                            TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：TIMEOUTイベント受信", "");
+                            TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：TIMEOUTイベント受信", "");
                             //通信タイムアウトを検出しました。
                             LastError.Set(SERVERLOG_ERROR.WARNING_TIMEOUT);
                             retry_count++;
@@ -320,7 +320,7 @@ namespace ClassServerComm
                             // third timeout reports a timeout (id 2).
                             if (retry_count <= RETRY_MAXCT && CALL_WAIT_TIME != 0)
                             {
-                                TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:ReceiveRCV_RSPSeqence：タイマーリトライ開始", "");
+                                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:ReceiveRCV_RSPSeqence：タイマーリトライ開始", "");
                                 bflg = subpcDictList.setCallReqest(strRecvNo, strMessage);
                                 // If no client is connected any more, a timeout is reported at
                                 // once rather than waiting again.
@@ -344,7 +344,7 @@ namespace ClassServerComm
                         // A cancel ends the wait without telling the application anything.
                         default:
                             blljudge = false;
-                            TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：異常終了TIMEOUTイベント受信", "");
+                            TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：異常終了TIMEOUTイベント受信", "");
                             break;
                     }
                 }
@@ -386,7 +386,7 @@ namespace ClassServerComm
                     // cloned, because the caller may reuse its own instance.
                     if (e.SENDER_CALLStatus == 0)
                     {
-                        TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:CatchCALL_RSP：CALL_RSPイベントSET", "");
+                        TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:CatchCALL_RSP：CALL_RSPイベントSET", "");
                         this.arg = (InsideRcvEventArgs)e.Clone();
                         this._CALL_RSPrcvEv.Set();
                     }
@@ -419,7 +419,7 @@ namespace ClassServerComm
             // A new args object is made for each report. Nothing is sent unless the application
             // has registered an event handler.
             _RcvEventArgs = new ReceiveEventArgs("", 0);
-            TraceLog.Instance.WriteLine("T00000000", "★★" + "CALL_RSP受信イベントSET", "");
+            TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "CALL_RSP受信イベントSET", "");
 
             if (isSetEventForApl())
             {
@@ -457,7 +457,7 @@ namespace ClassServerComm
         public uint RcvRCV_ACKProc(string strPCName, string strRecvNo)
         {
 
-            TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:CatchReceive:RCV_ACK受信イベントSET", "");
+            TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:CatchReceive:RCV_ACK受信イベントSET", "");
 
             if (isSetEventForApl())
             {
@@ -498,7 +498,7 @@ namespace ClassServerComm
         /// </summary>
         public void Catch_Internal_Timeout_CALL_RSP(object sender, EventArgs e)
         {
-            TraceLog.Instance.WriteLine("T00000000", "★★" + "ServerComAPI:Catch_Internal_Timeout_CALL_RSP：CALL_RSPTIMEOUTイベントSET", "");
+            TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:Catch_Internal_Timeout_CALL_RSP：CALL_RSPTIMEOUTイベントSET", "");
             // Runs on a timer thread. It only sets the signal, and the worker thread decides
             // whether to retry.
             _TimeoutEv_CALL_RSP.Set();

@@ -47,7 +47,7 @@ namespace ClassServerComm
         {
             try
             {
-                TraceLog.Instance.WriteLine("T00000000", "ServerComm:001", "サーバーの起動");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "ServerComm:001", "サーバーの起動");
 
                 // listenするポートを指定
                 IPEndPoint myEndpoint = new IPEndPoint(IPAddress.Any, myPort);
@@ -68,8 +68,8 @@ namespace ClassServerComm
             }
             catch (Exception ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "serverComm:02", "サーバーの起動で例外エラー発生：");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "serverComm:02", "サーバーの起動で例外エラー発生：");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                   "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                   "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
                 return 1;
@@ -84,7 +84,7 @@ namespace ClassServerComm
         {
             try
             {
-                TraceLog.Instance.WriteLine("T00000000", "stopserverComm:001", "サーバーの停止");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "stopserverComm:001", "サーバーの停止");
 
                 // Clearing the flag before closing the listener lets OnConnectRequest and Round
                 // see the stop first. The sleep gives them time to observe it.
@@ -116,8 +116,8 @@ namespace ClassServerComm
             }
             catch (Exception ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "stopserverComm:02", "サーバー停止で例外エラー発生：");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "stopserverComm:02", "サーバー停止で例外エラー発生：");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                   "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                   "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
                 return 1;
@@ -129,7 +129,7 @@ namespace ClassServerComm
         {
             try
             {
-                TraceLog.Instance.WriteLine("T00000000", "Round:001", "非同期ソケット接続待ちの開始");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "Round:001", "非同期ソケット接続待ちの開始");
 
                 while (true == intAcceptflag)
                 {
@@ -144,8 +144,8 @@ namespace ClassServerComm
             }
             catch (Exception ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "Round:002", "非同期ソケット接続待ちで例外エラー発生：");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "Round:002", "非同期ソケット接続待ちで例外エラー発生：");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                   "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                   "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
             }
@@ -162,7 +162,7 @@ namespace ClassServerComm
                     // Set comes first so Round can post the next accept even if this callback
                     // later fails.
                     SocketEvent.Set();
-                    TraceLog.Instance.WriteLine("T00000000", "OnConnectRequest:001", "コネクト後の後処理");
+                    TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "OnConnectRequest:001", "コネクト後の後処理");
 
                     Socket listener = (Socket)ar.AsyncState;
                     // After stopserverComm clears the flag and closes the listener, the pending
@@ -170,7 +170,7 @@ namespace ClassServerComm
                     // socket.
                     if (false == intAcceptflag)
                     {
-                        TraceLog.Instance.WriteLine("T00000000", "OnConnectRequest:001", "コネクト後の後処理で中断終了");
+                        TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "OnConnectRequest:001", "コネクト後の後処理で中断終了");
                         return;
                     }
 
@@ -185,44 +185,44 @@ namespace ClassServerComm
             }
             catch (ArgumentNullException ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：asyncResult は null なので、");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：asyncResult は null なので、");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);;
             }
             catch (ArgumentException ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：BeginAccept  への呼び出しで asyncResult が作成されませんでした。");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：BeginAccept  への呼び出しで asyncResult が作成されませんでした。");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
             }
             catch (SocketException ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：ソケットへのアクセスを試みているときにエラーが発生しました。");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：ソケットへのアクセスを試みているときにエラーが発生しました。");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message +
                                                     "エラーコード:" + ex.ErrorCode.ToString());
             }
             catch (ObjectDisposedException ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：Socket  は閉じられています。");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：Socket  は閉じられています。");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
             }
             catch (InvalidOperationException ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "OnConnectRequest:002", "EndAccept  メソッドは既に呼び出されました。");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "OnConnectRequest:002", "EndAccept  メソッドは既に呼び出されました。");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
             }
             catch (Exception ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
             }
@@ -239,7 +239,7 @@ namespace ClassServerComm
         {
             try
             {
-                TraceLog.Instance.WriteLine("T00000000", "SendRecvThread:001", " 送受信スレッド(D[呼出要求S]の要求)");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "SendRecvThread:001", " 送受信スレッド(D[呼出要求S]の要求)");
                 StateObject state;
 
                 object[] arg = (object[])args;
@@ -301,8 +301,8 @@ namespace ClassServerComm
             }
             catch (Exception ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "SendRecvThread:002", " 送受信スレッド(D[呼出要求S]の要求)で例外エラー発生：");
-                TraceLog.Instance.WriteLine("F90000005",
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "SendRecvThread:002", " 送受信スレッド(D[呼出要求S]の要求)で例外エラー発生：");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                 "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                 "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
             }
@@ -318,7 +318,7 @@ namespace ClassServerComm
             byte[] buf = new byte[1024];
             StateObject state = (StateObject)ar.AsyncState;
             Socket handler = state.workSocket;
-            TraceLog.Instance.WriteLine("T00000000", " ReadWrite:001", " クライアント送受信スレッド開始");
+            TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, " ReadWrite:001", " クライアント送受信スレッド開始");
             try
             {
                 int bytesRead = handler.EndReceive(ar);
@@ -345,7 +345,7 @@ namespace ClassServerComm
                     // 受信データの判定
                     if (str.StartsWith(CONNECT_REQEST_DATA))
                     {
-                        TraceLog.Instance.WriteLine("T00000000", " ReadWrite:002", " クライアント送受信スレッド:D[接続確認C]受信");
+                        TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, " ReadWrite:002", " クライアント送受信スレッド:D[接続確認C]受信");
                         subpcDictList.setTime(state);
 
                         // PC機器名の取得
@@ -363,7 +363,7 @@ namespace ClassServerComm
                     }
                     else if (str.StartsWith(CALL_REQEST_RESPONCE_DATA))
                     {
-                        TraceLog.Instance.WriteLine("T00000000", " ReadWrite:003", " クライアント送受信スレッド:D[呼出応答C]受信");
+                        TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, " ReadWrite:003", " クライアント送受信スレッド:D[呼出応答C]受信");
                         subpcDictList.setTime(state);
                         string pcname = subpcDictList.getPCName(state);
                         // Call responses and acknowledgements are "@011Cn", then a 3-digit
@@ -373,7 +373,7 @@ namespace ClassServerComm
                     }
                     else if (str.StartsWith(RECEIVE_ACK_DATA))
                     {
-                        TraceLog.Instance.WriteLine("T00000000", " ReadWrite:004", " クライアント送受信スレッド:D[確認応答C]受信");
+                        TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, " ReadWrite:004", " クライアント送受信スレッド:D[確認応答C]受信");
                         subpcDictList.setTime(state);
                         string pcname = subpcDictList.getPCName(state);
                         string strRecvNo = str.Substring(6, 3);
@@ -381,7 +381,7 @@ namespace ClassServerComm
                     }
                     else
                     {
-                        TraceLog.Instance.WriteLine("T00000000", "★★ReadWrite:005", "電文フォーマット異常（種別不明）");
+                        TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★ReadWrite:005", "電文フォーマット異常（種別不明）");
                     }
                     handler.BeginReceive(state.buffer, 0, StateObject.BUFFER_SIZE, 0, new AsyncCallback(ReadWrite), state);
                 }
@@ -389,7 +389,7 @@ namespace ClassServerComm
                 {
                     lock (thisLock)
                     {
-                        TraceLog.Instance.WriteLine("T00000000", "★★ReadWrite:006", "データ長０受信");
+                        TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★ReadWrite:006", "データ長０受信");
                         if (state != null)
                         {
                             // Phase 0 is skipped. Only states that were given a nonzero phase at
@@ -405,12 +405,12 @@ namespace ClassServerComm
             }
             catch (Exception ex)
             {
-                LastError.Set("F90000005");
-                LastError.SetMessage("サーバー通信処理で例外エラーが発生しました。\r\n");
-                ErrorLog.Instance.WriteLine("F90000005",
+                LastError.Set(SERVERLOG_ERROR.ERROR_EXCEPTION);
+                LastError.SetMessage(SERVERLOG_ERROR.ERROR_MSG01);
+                ErrorLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
-                TraceLog.Instance.WriteLine("T00000000", "★★ReadWrite:007", "クライアント送受信スレッドで例外発生");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★ReadWrite:007", "クライアント送受信スレッドで例外発生");
                 // On any receive error the client is dropped the same way as on a close. No
                 // further BeginReceive is posted for it.
                 if (state != null)
@@ -425,12 +425,12 @@ namespace ClassServerComm
                     }
                     catch (Exception ex2)
                     {
-                        LastError.Set("F90000005");
-                        LastError.SetMessage("サーバー通信処理で例外エラーが発生しました。\r\n");
-                        ErrorLog.Instance.WriteLine("F90000005",
+                        LastError.Set(SERVERLOG_ERROR.ERROR_EXCEPTION);
+                        LastError.SetMessage(SERVERLOG_ERROR.ERROR_MSG01);
+                        ErrorLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                             "[" + ex2.Source + ":" + ex2.StackTrace + "]",
                                                             "[" + REPLYCOMMON.EXCEPTION.HResult(ex2).ToString("X8") + "]" + ex2.Message);
-                        TraceLog.Instance.WriteLine("T00000000", "★★ReadWrite:008", "クライアント送受信スレッドで例外発生");
+                        TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★ReadWrite:008", "クライアント送受信スレッドで例外発生");
                     }
                     return;
                 }
@@ -450,7 +450,7 @@ namespace ClassServerComm
             catch (Exception ex)
             {
                 // A client that dropped during the send is removed by its receive path.
-                TraceLog.Instance.WriteLine("T00000000", "★★ReqestWriteCallback:002", "呼出要求の送信完了コールバックで例外発生:" + ex.Message);
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★ReqestWriteCallback:002", "呼出要求の送信完了コールバックで例外発生:" + ex.Message);
             }
         }
 
@@ -459,25 +459,25 @@ namespace ClassServerComm
         {
             try
             {
-                TraceLog.Instance.WriteLine("T00000000", " WriteCallback:001", " 送信終了処理開始");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, " WriteCallback:001", " 送信終了処理開始");
                 StateObject state = (StateObject)ar.AsyncState;
                 Socket handler = state.workSocket;
                 int bytesSend = handler.EndSend(ar);
             }
             catch (SocketException ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "★★WriteCallback:002", "送信完了コールバックでスレッドが閉じられた時に発生(System.Net.Sockets.SocketException)");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★WriteCallback:002", "送信完了コールバックでスレッドが閉じられた時に発生(System.Net.Sockets.SocketException)");
             }
             catch (System.IO.IOException ex)
             {
-                TraceLog.Instance.WriteLine("T00000000", "★★WriteCallback:003", "送信完了コールバックでスレッドが閉じられた時に発生(System.IO.IOException)");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★WriteCallback:003", "送信完了コールバックでスレッドが閉じられた時に発生(System.IO.IOException)");
             }
             catch (Exception ex)
             {
-                ErrorLog.Instance.WriteLine("F90000005",
+                ErrorLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
-                TraceLog.Instance.WriteLine("T00000000", "★★WriteCallback:004", "送信完了コールバックで例外発生");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★WriteCallback:004", "送信完了コールバックで例外発生");
             }
         }
 
@@ -494,12 +494,12 @@ namespace ClassServerComm
 
             try
             {
-                TraceLog.Instance.WriteLine("T00000000", " Pre_checkFormat:001", " 電文フォーマットプリチェック開始");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, " Pre_checkFormat:001", " 電文フォーマットプリチェック開始");
                 //ヘッダマークのチェック
                 strWork = strTelegram.Substring(0, 1);
                 if ("@" != strWork)
                 {
-                    TraceLog.Instance.WriteLine("T00000000", "★★CPre_checkFormat:002", "電文フォーマット異常（ヘッダーマーク）");
+                    TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★CPre_checkFormat:002", "電文フォーマット異常（ヘッダーマーク）");
                     return false;
                 }
 
@@ -507,7 +507,7 @@ namespace ClassServerComm
                 strWork = strTelegram.Substring(strTelegram.Length - 3, 2);
                 if ("\r\n" != strWork)
                 {
-                    TraceLog.Instance.WriteLine("T00000000", "★★CPre_checkFormat:003", "電文フォーマット異常（デリミッタ）");
+                    TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★CPre_checkFormat:003", "電文フォーマット異常（デリミッタ）");
                     return false;
                 }
 
@@ -521,7 +521,7 @@ namespace ClassServerComm
                 nLen = Int32.Parse(strWork);
                 if (nLen != (sjisEnc.GetByteCount(strTelegram) - 1))
                 {
-                    TraceLog.Instance.WriteLine("T00000000", "★★CPre_checkFormat:004", "電文フォーマット異常（データ超）");
+                    TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★CPre_checkFormat:004", "電文フォーマット異常（データ超）");
                     return false;
                 }
 
@@ -529,19 +529,19 @@ namespace ClassServerComm
                 strWork = strTelegram.Substring(4, 1);
                 if (("C" != strWork) && ("S" != strWork))
                 {
-                    TraceLog.Instance.WriteLine("T00000000", "★★CPre_checkFormat:005", "電文フォーマット異常（発信者）");
+                    TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★CPre_checkFormat:005", "電文フォーマット異常（発信者）");
                     return false;
                 }
 
             }
             catch (Exception ex)
             {
-                LastError.Set("F90000005");
-                LastError.SetMessage("サーバー通信処理で例外エラーが発生しました。\r\n");
-                ErrorLog.Instance.WriteLine("F90000005",
+                LastError.Set(SERVERLOG_ERROR.ERROR_EXCEPTION);
+                LastError.SetMessage(SERVERLOG_ERROR.ERROR_MSG01);
+                ErrorLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
-                TraceLog.Instance.WriteLine("T00000000", "★★CPre_checkFormat:006", "電文フォーマット異常で例外発生");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★CPre_checkFormat:006", "電文フォーマット異常で例外発生");
                 return false;
             }
             return true;
@@ -555,7 +555,7 @@ namespace ClassServerComm
         {
             try
             {
-                TraceLog.Instance.WriteLine("T00000000", " RcvCALL_RSPProc:001", " CALL_RSP受信時処理開始");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, " RcvCALL_RSPProc:001", " CALL_RSP受信時処理開始");
                 if (_CALL_RSPRcvEvent != null)
                 {
                     InsideRcvEventArgs e = new InsideRcvEventArgs();
@@ -570,16 +570,16 @@ namespace ClassServerComm
                 }
                 else
                 {
-                    TraceLog.Instance.WriteLine("T00000000", "★★RcvCALL_RSPProc:002", " CALL_RSP受信時処理でイベントハンドラ未設定");
+                    TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★RcvCALL_RSPProc:002", " CALL_RSP受信時処理でイベントハンドラ未設定");
                 }
                 return 0;
             }
             catch (Exception ex)
             {
-                ErrorLog.Instance.WriteLine("F90000005",
+                ErrorLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
-                TraceLog.Instance.WriteLine("T00000000", "★★RcvCALL_RSPProc:003", "CALL_RSP受信時処理でで例外発生");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★RcvCALL_RSPProc:003", "CALL_RSP受信時処理でで例外発生");
                 return 1;
             }
         }
@@ -593,7 +593,7 @@ namespace ClassServerComm
         {
             try
             {
-                TraceLog.Instance.WriteLine("T00000000", "★★RcvRCV_ACKProc:001", " RCV_ACK受信イベント開始");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★RcvRCV_ACKProc:001", " RCV_ACK受信イベント開始");
                 if (isSetEventForApl())
                 {
                     // A new args object is stored in _RcvEventArgs for each acknowledgement, so
@@ -616,10 +616,10 @@ namespace ClassServerComm
             }
             catch (Exception ex)
             {
-                ErrorLog.Instance.WriteLine("F90000005",
+                ErrorLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
                                                     "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
-                TraceLog.Instance.WriteLine("T00000000", "★★RcvRCV_ACKProc:002", "RCV_ACK受信イベントで例外発生");
+                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★RcvRCV_ACKProc:002", "RCV_ACK受信イベントで例外発生");
                 return 1;
             }
         }

@@ -117,8 +117,8 @@ namespace ClassServerComm
                             {
                                 // A failed Disconnect is logged and the loop carries on, so one
                                 // broken socket does not stop the rest from being cleared.
-                                ErrorLog.Instance.WriteLine("F90000005", "[" + ex.Source + ":" + ex.StackTrace + "]", "[" + EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
-                                TraceLog.Instance.WriteLine("T00000000", "★★" + "AlldelList", "Disconnectで例外発生");
+                                ErrorLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION, "[" + ex.Source + ":" + ex.StackTrace + "]", "[" + EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
+                                TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "AlldelList", "Disconnectで例外発生");
                             }
                         }
                         arrList[i].strPCName = "";
