@@ -189,17 +189,16 @@ namespace ClassServerComm
             DateTime dtNow = System.DateTime.Now;
 
             // Two sends are kept at least 2 seconds apart. For example, a send 500 ms after the
-            // last one sleeps 1500 ms plus CREANTE_MAX. The default DateTime means no earlier
+            // last one sleeps 1500 ms plus 500 ms. The default DateTime means no earlier
             // send, so the first call never sleeps.
             if (SendTime.CompareTo(dateDefault) != 0)
             {
                 TimeSpan sub;
                 sub = dtNow - SendTime;
-                double sec = sub.TotalSeconds;
                 int msec = (int)sub.TotalMilliseconds;
                 if (SLEEPT > sub)
                 {
-                    Thread.Sleep(2000 - msec + CREANTE_MAX);
+                    Thread.Sleep(2000 - msec + 500);
                 }
             }
 
