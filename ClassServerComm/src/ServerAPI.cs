@@ -305,7 +305,7 @@ namespace ClassServerComm
                             }
                             if (rcvArg.REMOTORECEVER_NO == this.REMOTERECV_REVNO)
                             {
-                                RcvCALL_RSPProc(0, true, rcvArg.RECEIVER_PCNAME, (int)rcvArg.REMOTORECEVER_NO);
+                                RcvCALL_RSPProc(0, true, rcvArg.RECEIVER_PCNAME, rcvArg.REMOTORECEVER_NO);
                                 TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "★★" + "ServerComAPI:ReceiveCALL_RSPSeqence：タイマー停止（CALL_REP）", "");
                                 blljudge = false;
                             }
