@@ -188,7 +188,7 @@ namespace ClassServerComm
                 TraceLog.Instance.WriteLine(SERVERLOG_ERROR.TRACE, "OnConnectRequest:002", "コネクト後の後処理で例外エラー発生：asyncResult は null なので、");
                 TraceLog.Instance.WriteLine(SERVERLOG_ERROR.ERROR_EXCEPTION,
                                                     "[" + ex.Source + ":" + ex.StackTrace + "]",
-                                                    "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);;
+                                                    "[" + REPLYCOMMON.EXCEPTION.HResult(ex).ToString("X8") + "]" + ex.Message);
             }
             catch (ArgumentException ex)
             {
