@@ -4,7 +4,7 @@ set -u
 cd "$(dirname "$0")"
 dir="$HOME/.local/share/ReplyCall"
 mkdir -p "$dir"
-[ -f "$dir/Setting.ini" ] || cp 003_ReplyCall/Setting.ini "$dir/Setting.ini"
+[ -f "$dir/Setting.ini" ] || cp ReplyCall/Setting.ini "$dir/Setting.ini"
 export MONO_IOMAP=all
 export FONTCONFIG_FILE="$PWD/stubs/fonts/fonts.conf"
-exec mono 003_ReplyCall/bin/Debug/net48/ReplyCall.exe "$@"
+exec mono ReplyCall/bin/Debug/net48/ReplyCall.exe "$@"
