@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace ReplyCall
+{
+    internal class buttonBaseGray : Button
+    {
+    }
+}
