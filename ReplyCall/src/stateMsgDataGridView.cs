@@ -179,17 +179,14 @@ namespace ReplyCall
         }
         protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
         {
-            bool __lockWasTaken = false;
-
             // Header cells (row index -1) keep the default painting.
             if (e.RowIndex < 0)
             {
                 return;
             }
 
-            try
+            lock (_Mutex)
             {
-                System.Threading.Monitor.Enter(_Mutex, ref __lockWasTaken);
                 //times 列を描画するイベントかどうか調べる
                 if (e.ColumnIndex == 0 && e.RowIndex >= 0 &&
                     (e.PaintParts & DataGridViewPaintParts.Background) ==
@@ -231,10 +228,6 @@ namespace ReplyCall
                     //ペイント処理終了
                     e.Handled = true;
                 }
-            }
-            finally
-            {
-                if (__lockWasTaken) System.Threading.Monitor.Exit(_Mutex);
             }
         }
 
