@@ -59,9 +59,9 @@ namespace ReplyCall
         private const string STX = "\u0002";
         private const string ETX = "\u0003";
         // レスポンス電文
-        private const byte ACK = (byte)0x06;
-        private const byte NAK = (byte)0x15;
-        private const byte ERRORSTATUS = (byte)0xFF;
+        private const byte ACK = 0x06;
+        private const byte NAK = 0x15;
+        private const byte ERRORSTATUS = 0xFF;
 
         // 行燈表示器装置No.
         private string strGDviceNo = "01";
@@ -126,7 +126,7 @@ namespace ReplyCall
                 Timer_ErazeWait2.Interval = 2000;
                 // Every timer uses AutoReset false, so each one fires once per Start and must be
                 // restarted explicitly.
-                Timer_ErazeWait2.Elapsed += new System.Timers.ElapsedEventHandler(Timer_2__ErazeTimeout);
+                Timer_ErazeWait2.Elapsed += new System.Timers.ElapsedEventHandler(Timer_2_ErazeTimeout);
                 Timer_ErazeWait2.AutoReset = false;
             }
             {
@@ -216,13 +216,13 @@ namespace ReplyCall
                 }
                 else
                 {
-                    string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
+                    string strMessage = GetMatrixErrorMessage(m_eventData, m_phase);
                     REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
                 }
             }
         }
 
-        public void Timer_2__ErazeTimeout(object sender, EventArgs e)
+        public void Timer_2_ErazeTimeout(object sender, EventArgs e)
         {
             lock (_Mutex)
             {
@@ -237,7 +237,7 @@ namespace ReplyCall
                 else
                 {
 
-                    string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
+                    string strMessage = GetMatrixErrorMessage(m_eventData, m_phase);
                     REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
                 }
             }
@@ -260,7 +260,7 @@ namespace ReplyCall
                 }
                 else
                 {
-                    string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
+                    string strMessage = GetMatrixErrorMessage(m_eventData, m_phase);
                     REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
                 }
             }
@@ -292,7 +292,7 @@ namespace ReplyCall
                 }
                 else
                 {
-                    string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
+                    string strMessage = GetMatrixErrorMessage(m_eventData, m_phase);
                     REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
                 }
                 bTimer10Start = false;
@@ -551,7 +551,7 @@ namespace ReplyCall
                 else
                 {
 
-                    string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
+                    string strMessage = GetMatrixErrorMessage(m_eventData, m_phase);
                     REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
                 }
             }
@@ -704,7 +704,7 @@ namespace ReplyCall
                         else
                         {
                             m_eventData = (int)matrixEvent.eventReceiveResponseData;
-                            string strMessage = GetMatrixErrorMessage(m_eventData, (int)m_phase);
+                            string strMessage = GetMatrixErrorMessage(m_eventData, m_phase);
                             REPLYCOMMON.AndonErrorLog.Instance.WriteLine(strMessage);
                         
                             string strReport = Util.ChangeControlDataToASC(strWork);
