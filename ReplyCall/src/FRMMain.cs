@@ -192,8 +192,7 @@ namespace ReplyCall {
             int intRetKB;
             intRetKB = ReplyMessageBox.WarningMessageBoxOkCancel("終了します。よろしいですか？");
 
-            // 0 is the OK result.
-            if (intRetKB == 0) {
+            if (intRetKB == ReplyMessageBox.RETURN_OK) {
                 Close();
                 Dispose();
             }
@@ -261,9 +260,9 @@ namespace ReplyCall {
             if (Program.commCmn.subpcDictList != null) {
                 if (Program.commCmn.subpcDictList.getClientCount() > 0) {
                     int iRtnCode = ReplyMessageBox.InformationMessageBoxOkCancel("接続中のリモートクライアントがあります。\r\n本当に終了してよろしいですか？");
-                    // 1 is Cancel. The exit button is hidden so it only reappears when the cursor
+                    // On Cancel the exit button is hidden so it only reappears when the cursor
                     // returns to it.
-                    if (iRtnCode == 1) {
+                    if (iRtnCode == ReplyMessageBox.RETURN_CANCEL) {
                         e.Cancel = true;
 
                         //終了ボタンを非表示にする
