@@ -92,7 +92,7 @@ namespace ReplyCall {
                         Close();
                         break;
                     case START_ERR_INIFILE:         //INIファイル異常
-                        strMsg = "INIファイルが未存在または設定内容に不備があります。" + Environment.NewLine + "INIファイルを確認後、アプリケーションを再実行してください。";
+                        strMsg = constMessage.MSG_PART_ERROR_INIFILE1 + Environment.NewLine + constMessage.MSG_PART_ERROR_INIFILE2;
                         ReplyMessageBox.ErrorMessageBoxOk(strMsg);
                         dispRecept();
                         break;
@@ -108,7 +108,7 @@ namespace ReplyCall {
             }
 
             if (m_iInitAndonErr == START_ERR_ANDON) {   //行灯表示器通信失敗
-                strMsg = "行灯表示器との通信接続に失敗しました。" + Environment.NewLine + "行灯表示器は利用できません。";
+                strMsg = constMessage.MSG_PART_ERROR_ANDON1 + Environment.NewLine + constMessage.MSG_PART_ERROR_ANDON2;
                 ReplyMessageBox.WarningMessageBoxOk(strMsg);
                 dispRecept();
             }
@@ -190,7 +190,7 @@ namespace ReplyCall {
         /// </summary>
         private void btnEndClick_MainForm(object sender, EventArgs e) {
             int intRetKB;
-            intRetKB = ReplyMessageBox.WarningMessageBoxOkCancel("終了します。よろしいですか？");
+            intRetKB = ReplyMessageBox.WarningMessageBoxOkCancel(constMessage.MSG_CONF_END);
 
             if (intRetKB == ReplyMessageBox.RETURN_OK) {
                 Close();
@@ -259,7 +259,7 @@ namespace ReplyCall {
             //接続中のクライアント確認
             if (Program.commCmn.subpcDictList != null) {
                 if (Program.commCmn.subpcDictList.getClientCount() > 0) {
-                    int iRtnCode = ReplyMessageBox.InformationMessageBoxOkCancel("接続中のリモートクライアントがあります。\r\n本当に終了してよろしいですか？");
+                    int iRtnCode = ReplyMessageBox.InformationMessageBoxOkCancel(constMessage.MSG_PART_WARMSG_ERROR_END_MSG);
                     // On Cancel the exit button is hidden so it only reappears when the cursor
                     // returns to it.
                     if (iRtnCode == ReplyMessageBox.RETURN_CANCEL) {

@@ -372,7 +372,7 @@ namespace ReplyCall
         private void btnDel_Click(object sender, EventArgs e)
         {
             // 確認メッセージの表示（OK/Cancel）
-            if (ReplyMessageBox.InformationMessageBoxOkCancel("削除します。よろしいですか？") == ReplyMessageBox.RETURN_CANCEL)
+            if (ReplyMessageBox.InformationMessageBoxOkCancel(constMessage.MSG_CONF_DELETE) == ReplyMessageBox.RETURN_CANCEL)
             {
                 return;
             }
@@ -444,14 +444,14 @@ namespace ReplyCall
             // would still leave the code "0".
             if ((tmpmsg == "00") || (tmpmsg == "0"))
             {
-                ReplyMessageBox.WarningMessageBoxOk("０は登録できないコードです。");
+                ReplyMessageBox.WarningMessageBoxOk(constMessage.MSG_PART_WARMSG_NG_MSGCD_0);
                 this.txtMsgCd.Focus();
                 return false;
             }
             // 先頭が0の場合は削除してから登録
             if ("0".Equals(tmpmsg.Substring(0, 1)))
             {
-                ReplyMessageBox.WarningMessageBoxOk("先頭文字'0'を削除し登録します。");
+                ReplyMessageBox.WarningMessageBoxOk(constMessage.MSG_PART_WARMSG_NOLEADINGCHAR);
                 // A single leading zero is dropped from the converted code, so "0a" becomes "A". The
                 // duplicate check below runs on the shortened code in its stored form.
                 strMsgCd = strMsgCd.Substring(1, strMsgCd.Length - 1);
@@ -460,7 +460,7 @@ namespace ReplyCall
             bool bRet = m_clsSendMsg.chkMsgCd(strMsgCd);
             if (bRet == true)
             {
-                ReplyMessageBox.WarningMessageBoxOk("入力された番号は既に存在します。");
+                ReplyMessageBox.WarningMessageBoxOk(constMessage.MSG_PART_WRN_EXIST);
                 this.txtMsgCd.Focus();
                 return false;
             }
