@@ -386,7 +386,7 @@ namespace ReplyCall {
             this.buttonExit.Location = new Point(x,0);
         }
 
-        #region 2-6.参照モード追加に伴うキー操作関連
+        #region 参照モード追加に伴うキー操作関連
         /// <summary>
         /// lblInfo クリック
         /// </summary>
