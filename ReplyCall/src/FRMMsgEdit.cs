@@ -380,8 +380,6 @@ namespace ReplyCall
             this.txtMsg.stopProcess_KeyBord();
             // メッセージコードを機種にあわせて変換する。(全角を半角に変換)
             string strMsgCd = Strings.StrConv(this.txtMsgCd.Text, VbStrConv.Narrow, 0);
-            // メッセージ表示文を格納
-            string strMsg = this.txtMsg.Text;
             // 送信文写しを削除
             this.m_clsSendMsg.delLine(strMsgCd);
             // ファイル書込！
@@ -439,7 +437,7 @@ namespace ReplyCall
             }
 
             // ０が入力されていたら登録不可
-            string tmpmsg = this.txtMsgCd.Text.ToString();
+            string tmpmsg = this.txtMsgCd.Text;
             // Both "0" and "00" are rejected here, because stripping one leading zero from "00"
             // would still leave the code "0".
             if ((tmpmsg == "00") || (tmpmsg == "0"))
