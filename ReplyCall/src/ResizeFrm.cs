@@ -73,7 +73,7 @@ namespace ReplyCall
                 {
                     string sINIFile = Util.getINIFilePath();
                     // 動作モードの取得
-                    m_uiOpeMode = GetPrivateProfileInt("EtcInfo", "OperationMode", 0, sINIFile);
+                    m_uiOpeMode = GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.OPERATION_MODE, 0, sINIFile);
                 }
                 catch
                 {
@@ -109,7 +109,7 @@ namespace ReplyCall
                 {
                     string sINIFile = Util.getINIFilePath();
                     // 解像度の取得
-                    m_uiResolution = GetPrivateProfileInt("EtcInfo", "Resolution", 0, sINIFile);
+                    m_uiResolution = GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.RESOLUTION, 0, sINIFile);
                 }
                 catch
                 {
