@@ -232,8 +232,6 @@ namespace ReplyCall
             // earlier call settled on.
             int iPercent = getRatio(uintOwnResolution);
             if (iPercent == 100) return;          // 変更なし
-            // Repeats the same call; the result equals the one just tested.
-            iPercent = getRatio(uintOwnResolution);
             // ラベル位置の更新
             lblResize.Location = new System.Drawing.Point(lblResize.Location.X * iPercent / 100,
                                                           lblResize.Location.Y * iPercent / 100);
@@ -610,7 +608,6 @@ namespace ReplyCall
             int iPercent = getRatio(uintOwnResolution);
             if (iPercent == 100 || clsFont == null) return clsFont;          // 変更なし
  
-            clsFont.GetHeight();
             // Scales the line height in pixels, for example 20 px at 200 gives 40 px.
             float w = clsFont.GetHeight()* iPercent /100;       
             
@@ -833,8 +830,7 @@ namespace ReplyCall
             // unknown tier counts as small.
             int iBaseReso;
 
-            uint uiState = uintOwnResolution;
-            switch (uiState)
+            switch (uintOwnResolution)
             {
                 // 1:LargeForm
                 case 1:
@@ -894,8 +890,7 @@ namespace ReplyCall
             int iUseReso;
             int iBaseReso;
             // 登録解像度サイズ
-            uint uiState = uintOwnResolution;
-            switch (uiState)
+            switch (uintOwnResolution)
             {
                 // 1:LargeForm
                 case 1:
@@ -969,8 +964,7 @@ namespace ReplyCall
             int iUseReso;
             int iBaseReso;
             // 登録解像度サイズ
-            uint uiState = uintOwnResolution;
-            switch (uiState)
+            switch (uintOwnResolution)
             {
                 // 1:LargeForm
                 case 1:
