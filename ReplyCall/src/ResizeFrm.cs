@@ -371,7 +371,7 @@ namespace ReplyCall
         }
         #endregion
 
-        #region Panel2
+        #region Form
         //------------------------------------------------------------------------------
         /// <summary>
         ///オブジェクトのサイズ変更(Form)
