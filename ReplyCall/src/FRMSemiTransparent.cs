@@ -139,13 +139,13 @@ namespace ReplyCall
         /// </summary>
         public void DispProc()
         {
-            System.Drawing.Bitmap um;
+            System.Drawing.Bitmap bmpRecvWait;
 
             uint resoIdx = ResizeFrm.getResoIdx();
 
-            um = new System.Drawing.Bitmap(this.GetType(), pstrFileName[resoIdx]);
-            picRecvWait.Size = new System.Drawing.Size(um.Size.Width, um.Size.Height);
-            picRecvWait.Image = um;
+            bmpRecvWait = new System.Drawing.Bitmap(this.GetType(), pstrFileName[resoIdx]);
+            picRecvWait.Size = new System.Drawing.Size(bmpRecvWait.Size.Width, bmpRecvWait.Size.Height);
+            picRecvWait.Image = bmpRecvWait;
             picRecvWait.Visible = true;
 
                 // Centres the animation, e.g. 1920x1080 with 191x150 gives (864, 465).
@@ -155,7 +155,7 @@ namespace ReplyCall
             // Blocks until CloseProc closes the form.
             ShowDialog();
             // The picture box does not release its image itself.
-            um.Dispose();
+            bmpRecvWait.Dispose();
         }
         #endregion
 

@@ -40,10 +40,10 @@ namespace ReplyCall
 
             // The first entry is loaded by resource name against this type, so the bitmap must be
             // embedded under that name or construction fails.
-            Bitmap pcName = new Bitmap(this.GetType(), pstrFileName[0]);
+            Bitmap wkBitmap = new Bitmap(this.GetType(), pstrFileName[0]);
 
-            this.Size = new Size(pcName.Size.Width, pcName.Size.Height);
-            this.Image = (Image)pcName;
+            this.Size = new Size(wkBitmap.Size.Width, wkBitmap.Size.Height);
+            this.Image = wkBitmap;
         }
         /// <summary>
         /// 説    明：
@@ -55,18 +55,18 @@ namespace ReplyCall
         {
             // The index from ResizeFrm.getResoIdx() must stay within 0 to 2, matching the three
             // entries of pstrFileName, or the array lookup throws.
-            Bitmap pcImg = new Bitmap(this.GetType(), pstrFileName[ResizeFrm.getResoIdx()]);
+            Bitmap wkBitmap = new Bitmap(this.GetType(), pstrFileName[ResizeFrm.getResoIdx()]);
 
             // The image it replaces is released.
             Image oldImage = this.Image;
-            this.Image  = (Image)pcImg;
+            this.Image  = wkBitmap;
             if (oldImage != null)
             {
                 oldImage.Dispose();
             }
             // The label is made two pixels wider and taller than the image, which is drawn from
             // the top left.
-            this.Size   = new Size(pcImg.Size.Width+2,pcImg.Size.Height+2);
+            this.Size   = new Size(wkBitmap.Size.Width+2,wkBitmap.Size.Height+2);
             ResizeFrm.chgLocation(this, 1u);
         }
     }
