@@ -32,7 +32,7 @@ namespace ReplyCall
         /// </summary>
         public void setStyle()
         {
-            this.Name = "labelDestinationBack";
+            this.Name = "labelSendMsgTitle";
             this.SetStyle(ControlStyles.Selectable, false);
             this.ImageAlign = ContentAlignment.TopLeft;
             this.Text = "";

@@ -36,7 +36,7 @@ namespace ReplyCall
         public void setStyle()
         {
             //オブジェクト名称
-            this.Name = "labelDestinationBack";
+            this.Name = "labelWindowTitle";
             //選択不可
             this.SetStyle(ControlStyles.Selectable, false);
             //画像の配置
