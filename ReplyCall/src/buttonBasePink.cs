@@ -50,7 +50,7 @@ namespace ReplyCall
                 tTimer = new Timer();
                 tTimer.Interval = BUTTON_TIMER;
                 tTimer.Tick += new EventHandler(Timer_Tick);
-                this.BackColor = Color.FromArgb(255, 117, 162); ;
+                this.BackColor = Color.FromArgb(255, 117, 162);
 
                 tTimer.Start();
             }

@@ -51,8 +51,6 @@ namespace ReplyCall
                                                "image.MessageTileSelect_m.bmp",
                                                "image.MessageTileSelect_s.bmp"};
 
-        static sendMsgDataGridView() {}
-
         public sendMsgDataGridView()
         {
             // The tiles must be loaded before setStyle, which sets row heights from m_bmpMsgTile.
