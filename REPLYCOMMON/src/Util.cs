@@ -264,7 +264,7 @@ namespace REPLYCOMMON
         {
             //ドキュメントフォルダ等、ユーザ権限の所在が確認できるファイルなら何処でもOK；
             // 現在は情報開示先を分けるため、ユーザディレクトリの下にAppの名前でフォルダを作ってその下に置くようにしている。
-            return getExecuteDirectoryPath() + "\\Setting.ini";
+            return getExecuteDirectoryPath() + "\\" + INI_DEF.INI_FILENAME;
         }
 
 
@@ -308,7 +308,7 @@ namespace REPLYCOMMON
             try
             {
                 //動作モード
-                int iOperationMode = (int)GetPrivateProfileInt("EtcInfo", "OperationMode", 0, strFilePath);
+                int iOperationMode = (int)GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.OPERATION_MODE, 0, strFilePath);
                 // On any invalid value the method returns at once, and fields after it are left
                 // untouched.
                 if (iOperationMode != 0 && iOperationMode != 1)
@@ -320,7 +320,7 @@ namespace REPLYCOMMON
                 refDataParam.iOperationMode = iOperationMode;
 
                 //動作画面解像度
-                int iResolution = (int)GetPrivateProfileInt("EtcInfo", "Resolution", 0, strFilePath);
+                int iResolution = (int)GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.RESOLUTION, 0, strFilePath);
                 // Only resolution values 0 to 3 are accepted.
                 if (iResolution != 0 && iResolution != 1 && iResolution != 2 && iResolution != 3)
                 {
@@ -332,7 +332,7 @@ namespace REPLYCOMMON
 
 
                 //確認メッセージ表示
-                int iSendMsgDisp = (int)GetPrivateProfileInt("EtcInfo", "SendMsgDisp", 1, strFilePath);
+                int iSendMsgDisp = (int)GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.SEND_MSG_DISP, 1, strFilePath);
                 // A missing key defaults to 1, which means the message is shown.
                 if (iSendMsgDisp != 1 && iSendMsgDisp != 0)
                 {
@@ -346,58 +346,58 @@ namespace REPLYCOMMON
 
 
                 // The communication and message values below are stored without any range check.
-                int iResLatency = (int)GetPrivateProfileInt("CommInfo", "ResLatency", 10, strFilePath);
+                int iResLatency = (int)GetPrivateProfileInt(INI_DEF.COMM_INFO, INI_DEF.RES_LATENCY, 10, strFilePath);
                 refDataParam.iResLatency = iResLatency;
 
-                int iRetryCount = (int)GetPrivateProfileInt("CommInfo", "RetryCount", 3, strFilePath);
+                int iRetryCount = (int)GetPrivateProfileInt(INI_DEF.COMM_INFO, INI_DEF.RETRY_COUNT, 3, strFilePath);
                 refDataParam.iRetryCount = iRetryCount;
 
-                int iMsgMaxCount = (int)GetPrivateProfileInt("EtcInfo", "MsgMaxCount", 500, strFilePath);
+                int iMsgMaxCount = (int)GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.MSGMAXCOUNT, 500, strFilePath);
                 refDataParam.iMsgMaxCount = iMsgMaxCount;
 
-                int iSpecificMsgCodeType = (int)GetPrivateProfileInt("EtcInfo", "MsgCodeType", 0, strFilePath);
+                int iSpecificMsgCodeType = (int)GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.MSGCODETYPE, 0, strFilePath);
                 refDataParam.iSpecificMsgCodeType = iSpecificMsgCodeType;
 
                 //遠隔ホスト関連
-                GetPrivateProfileString("RemoteInfo", "HostName", "", output, (uint)output.Capacity, strFilePath);
+                GetPrivateProfileString(INI_DEF.REMOTE_INFO, INI_DEF.HOST_NAME, "", output, (uint)output.Capacity, strFilePath);
                 String strHostName = output.ToString();
                 refDataParam.strHostName = strHostName;
 
-                GetPrivateProfileString("RemoteInfo", "ServerIP", "", output, (uint)output.Capacity, strFilePath);
+                GetPrivateProfileString(INI_DEF.REMOTE_INFO, INI_DEF.SERVER_IP, "", output, (uint)output.Capacity, strFilePath);
                 String strServerIP = output.ToString();
                 refDataParam.strServerIP = strServerIP;
 
-                GetPrivateProfileString("RemoteInfo", "ServerPort", "", output, (uint)output.Capacity, strFilePath);
+                GetPrivateProfileString(INI_DEF.REMOTE_INFO, INI_DEF.SERVER_PORT, "", output, (uint)output.Capacity, strFilePath);
                 String strServerPort = output.ToString();
                 refDataParam.strServerPort = strServerPort;
 
                 //動作録遠隔区分
-                uint iLocalRemote = GetPrivateProfileInt("EtcInfo", "LocalRemote", 0, strFilePath);
+                uint iLocalRemote = GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.LOCAL_REMOTE, 0, strFilePath);
                 refDataParam.iLocalRemote = (int)iLocalRemote;
 
                 //アンドン制御関連
-                GetPrivateProfileString("AndonControlitem", "AndonRegisterCode", "", output, (uint)output.Capacity, strFilePath);
+                GetPrivateProfileString(INI_DEF.ANDON_CONTROLITEM, INI_DEF.ANDON_REGISTERCODE, "", output, (uint)output.Capacity, strFilePath);
                 String strAndonRegisterCode = output.ToString();
                 refDataParam.strAndonRegisterCode = strAndonRegisterCode;
                 
-                GetPrivateProfileString("AndonControlitem", "AndonServerIPAddress", "", output, (uint)output.Capacity, strFilePath);
+                GetPrivateProfileString(INI_DEF.ANDON_CONTROLITEM, INI_DEF.ANDON_SERVER_IP, "", output, (uint)output.Capacity, strFilePath);
                 String strAndonServerIPAddress = output.ToString();
                 refDataParam.strAndonServerIPAddress = strAndonServerIPAddress;
 
                 // If the key is missing, the port defaults to the string "4001".
-                GetPrivateProfileString("AndonControlitem", "AndonServerPort", "4001", output, (uint)output.Capacity, strFilePath);
+                GetPrivateProfileString(INI_DEF.ANDON_CONTROLITEM, INI_DEF.ANDON_SERVER_PORT, "4001", output, (uint)output.Capacity, strFilePath);
                 String strAndonServerPort = output.ToString();
                 refDataParam.strAndonServerPort = strAndonServerPort; 
 
-                GetPrivateProfileString("AndonControlitem", "AndonDiviceNo", "", output, (uint)output.Capacity, strFilePath);
+                GetPrivateProfileString(INI_DEF.ANDON_CONTROLITEM, INI_DEF.ANDON_DIVICE_No, "", output, (uint)output.Capacity, strFilePath);
                 String strAndonDiviceNo = output.ToString();
                 refDataParam.strAndonDiviceNo = strAndonDiviceNo;
 
-                GetPrivateProfileString("AndonControlitem", "AndonCharAttribute", "", output, (uint)output.Capacity, strFilePath);
+                GetPrivateProfileString(INI_DEF.ANDON_CONTROLITEM, INI_DEF.ANDON_CHAR_ATTRIBUTE, "", output, (uint)output.Capacity, strFilePath);
                 String strAndonCharAttribute = output.ToString();
                 refDataParam.strAndonCharAttribute = strAndonCharAttribute;
 
-                uint iAndonDisplayTime = GetPrivateProfileInt("AndonControlitem", "AndonDisplayTime", 0, strFilePath);
+                uint iAndonDisplayTime = GetPrivateProfileInt(INI_DEF.ANDON_CONTROLITEM, INI_DEF.ANDON_DISPLAY_TIME, 0, strFilePath);
                 refDataParam.iAndonDisplayTime = (int)iAndonDisplayTime;      
 
             }
@@ -414,7 +414,7 @@ namespace REPLYCOMMON
             try
             {
                 //COM設定
-                GetPrivateProfileString("CommInfo", "ComPort", "", output, (uint)output.Capacity, strFilePath);
+                GetPrivateProfileString(INI_DEF.COMM_INFO, INI_DEF.COM_PORT, "", output, (uint)output.Capacity, strFilePath);
                 String strComPort = output.ToString();
                 // An empty value means no port was chosen. F_COM_PORT_NOT_SELECT lets the caller
                 // tell this apart from a broken INI.
