@@ -201,7 +201,7 @@ namespace REPLYCOMMON
                 }
                 // The pair is read big-endian. For example 0x82,0xA0 gives 0x82A0 = 33440.
                 ushort usTmp = (ushort)((cBytes[i] << 8) + cBytes[i+1]);
-                if(usTmp < 33088 || usTmp > 39024)
+                if(usTmp < INI_DEF.SHIFTJIS_FROM || usTmp > INI_DEF.SHIFTJIS_TO)
                 {
                     //エラー文字を変換して、表示する
                     byte[] cErrBytes = new byte[2];
@@ -311,7 +311,7 @@ namespace REPLYCOMMON
                 int iOperationMode = (int)GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.OPERATION_MODE, 0, strFilePath);
                 // On any invalid value the method returns at once, and fields after it are left
                 // untouched.
-                if (iOperationMode != 0 && iOperationMode != 1)
+                if (iOperationMode != INI_DEF.DEF_OPERATIN_MODE_FULL && iOperationMode != INI_DEF.DEF_OPERATIN_MODE_WINDOW)
                 {
                     LastError.Set("W90001020");
                     LastError.SetMessage("iniファイルの動作モードに想定外の値が設定されていました。\r\niniファイルが壊れている可能性があります。");
@@ -322,7 +322,7 @@ namespace REPLYCOMMON
                 //動作画面解像度
                 int iResolution = (int)GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.RESOLUTION, 0, strFilePath);
                 // Only resolution values 0 to 3 are accepted.
-                if (iResolution != 0 && iResolution != 1 && iResolution != 2 && iResolution != 3)
+                if (iResolution != INI_DEF.DEF_RESOLUTION_AUTO && iResolution != INI_DEF.DEF_RESOLUTION_LARGE && iResolution != INI_DEF.DEF_RESOLUTION_MIDDLE && iResolution != INI_DEF.DEF_RESOLUTION_SMALL)
                 {
                     LastError.Set("W90001021");
                     LastError.SetMessage("iniファイルの画面モードに想定外の値が設定されていました。\r\niniファイルが壊れている可能性があります。");
@@ -334,7 +334,7 @@ namespace REPLYCOMMON
                 //確認メッセージ表示
                 int iSendMsgDisp = (int)GetPrivateProfileInt(INI_DEF.ETC_INFO, INI_DEF.SEND_MSG_DISP, 1, strFilePath);
                 // A missing key defaults to 1, which means the message is shown.
-                if (iSendMsgDisp != 1 && iSendMsgDisp != 0)
+                if (iSendMsgDisp != INI_DEF.DEF_SEND_MSG_MODE_DISP && iSendMsgDisp != INI_DEF.DEF_SEND_MSG_MODE_NODISP)
                 {
                     LastError.Set("W90001022");
                     LastError.SetMessage("iniファイルの確認メッセージ表示有無に想定外の値が設定されていました。\r\niniファイルが壊れている可能性があります。");
