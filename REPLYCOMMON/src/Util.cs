@@ -83,8 +83,8 @@ namespace REPLYCOMMON
         {
             // Shift_JIS encodes full-width characters in 2 bytes and half-width in 1. For example
             // "あa" gives 3 bytes, not 4, so the check returns false.
-            Encoding utf8 = Encoding.GetEncoding("Shift_JIS");
-            int len = utf8.GetByteCount(strChkMoji);     // バイト数を取得
+            Encoding sjisEnc = Encoding.GetEncoding("Shift_JIS");
+            int len = sjisEnc.GetByteCount(strChkMoji);     // バイト数を取得
 
             // An empty string gives 0 == 0 and counts as full-width.
             if (len != (strChkMoji.Length * 2))
@@ -279,7 +279,7 @@ namespace REPLYCOMMON
             {
                 // IPAddress.Parse also accepts IPv6 and short forms such as "1", so this is looser
                 // than CheckIpString.
-                System.Net.IPAddress addr = System.Net.IPAddress.Parse(strIP);
+                System.Net.IPAddress.Parse(strIP);
                 return true;
             }
             catch
