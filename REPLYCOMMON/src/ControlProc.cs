@@ -78,7 +78,7 @@ namespace REPLYCOMMON
 
                 this._record = new byte[8];
                 // Set here, not when the loop starts, so a stop asked for before then is kept.
-                this._threadSts = 1;
+                this._threadSts = THREAD_STATUS.RUNNING;
                 // One args object is reused for every app notification, so handlers must copy any
                 // values they need to keep.
                 this._RcvEventArgs = new ReceiveEventArgs("", 0);
@@ -214,7 +214,7 @@ namespace REPLYCOMMON
                     this._ReceiveEvent.WaitOne();
 
                     //呼び出されている人がスレッドを終了する
-                    if (_threadSts == 2)
+                    if (_threadSts == THREAD_STATUS.ABORTING)
                     {
                         break;
                     }
@@ -437,7 +437,7 @@ namespace REPLYCOMMON
         /// </summary>
         public void SetThreadAbort()
         {
-            this._threadSts = 2;
+            this._threadSts = THREAD_STATUS.ABORTING;
             this._ReceiveEvent.Set();
         }
     }

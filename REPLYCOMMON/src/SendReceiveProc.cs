@@ -26,8 +26,8 @@ namespace REPLYCOMMON
         public const int AREQ_RECEIVE = 3;
 
         /// <summary>
-        /// Loop markers. The stop request itself sets _thread_status to 2, and that value is what
-        /// ThdSendMessage tests.
+        /// Loop markers. The stop request itself sets _thread_status to THREAD_STATUS.ABORTING,
+        /// and that value is what ThdSendMessage tests.
         /// </summary>
         private const int LOOP_HOLD = 0;
         private const int LOOP_EXIT = 1;
@@ -51,7 +51,7 @@ namespace REPLYCOMMON
                 // Without this call, items would be queued but never sent.
                 _Send_queue = Send_queue;
                 // Set here, not when the thread starts, so a stop asked for before then is kept.
-                _thread_status = LOOP_EXIT;
+                _thread_status = THREAD_STATUS.RUNNING;
                 _SendQueueEvent = new System.Threading.AutoResetEvent(false);
                 _Send_queue.SetEvent(_SendQueueEvent);
 
@@ -87,7 +87,7 @@ namespace REPLYCOMMON
                     _SendQueueEvent.WaitOne();
                     // A stop request is seen only after a wake-up, which is why SetThreadAbort
                     // also signals the queue event.
-                    if (_thread_status != 2)
+                    if (_thread_status != THREAD_STATUS.ABORTING)
                     {
                         while (_Send_queue.Count() != 0)
                         {
@@ -127,7 +127,7 @@ namespace REPLYCOMMON
             TraceLog.Instance.WriteLine("T00000000", "SendReceivePorc_SetThreadAbort:001", "スレッドの停止を要求。");
 
             //送受信処理のループを抜ける
-            _thread_status = 2;
+            _thread_status = THREAD_STATUS.ABORTING;
 
             //SRSP受信処理のループを抜ける
             _SRSPReceiveEvent.Set();
