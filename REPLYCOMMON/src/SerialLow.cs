@@ -101,7 +101,7 @@ namespace REPLYCOMMON
             try
             {
                 // 領域初期化
-                _record = new byte[1024];           // 受信バッファは1024バイトで確保
+                _record = new byte[SERIALPORT.RECEIVE_BUFFER_MAX];           // 受信バッファは1024バイトで確保
                 // Receive buffer pointers start at zero, ready for the first ST byte.
                 _record_leng = 0;                   // 受信カウンタの初期化
                 _data_size = 0;                     // データ受信サイズ
@@ -339,9 +339,6 @@ namespace REPLYCOMMON
             lock (_MatrixLock)
             {
                 try{
-                    // The returned string is discarded.
-                    ByteToString(receive_data);
-
                     // ST is tested before the timeout flag, so a timeout with the dummy byte 0 still
                     // reaches the timeout branch.
                     if (receive_data == DATA_ST ){   
