@@ -373,19 +373,19 @@ namespace REPLYCOMMON
                 // args must be an object[] holding a boxed uint at [0] and a boxed byte at [1].
                 // Any other boxed type makes the unboxing cast throw, and the catch below handles
                 // it.
-                uint lui_Sender_CONNECTstatus = (uint)parentargs[0];
-                byte REVNO = (byte)lui_Sender_CONNECTstatus;
+                uint lui_RecvNo = (uint)parentargs[0];
+                byte REVNO = (byte)lui_RecvNo;
 
 
                 byte GateNo = (byte)parentargs[1];
                 byte Sender_CHNO = this.Sender_CH_NO;
 
-                // A status of 0xfb or more carries the REVNO offset by 250, and marks the channel
-                // to be sent in the 11-and-up range. For example, status 251 gives REVNO 1, and
+                // A number of 0xfb or more carries the REVNO offset by 250, and marks the channel
+                // to be sent in the 11-and-up range. For example, number 251 gives REVNO 1, and
                 // channel 3 is sent as 13. Below 0xfb, channel 13 is sent as 3.
-                if (lui_Sender_CONNECTstatus >= 0xfb)
+                if (lui_RecvNo >= 0xfb)
                 {
-                    REVNO = (byte)(lui_Sender_CONNECTstatus - 250);
+                    REVNO = (byte)(lui_RecvNo - 250);
                     if( Sender_CHNO < 11 )
                     {
                         Sender_CHNO += 10; // 10以下なら10を足す
@@ -438,7 +438,7 @@ namespace REPLYCOMMON
                     // If the queue cannot be reached, the driver is told of an internal error. No
                     // wait takes place, and no CALL_RSP is awaited any more.
                     _ControlProc.SetCALL_REQRsvEvent(null);
-                    _ControlProc.RcvCALL_RSPProc((uint)lui_Sender_CONNECTstatus, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
+                    _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
                     return;
                 }
 
@@ -463,7 +463,7 @@ namespace REPLYCOMMON
                         case 0:
                             TraceLog.Instance.WriteLine("T00000000", "★★SerialBase:ReceiveCALL_RSPSeqence：CALL_RSPイベント受信", "");
                             luiRc = 0;
-                            _ControlProc.RcvCALL_RSPProc((uint)lui_Sender_CONNECTstatus, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_OK, false, "");
+                            _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_OK, false, "");
 
                             TraceLog.Instance.WriteLine("T00000000", "★★SerialBase:ReceiveCALL_RSPSeqence：タイマー停止（CALL_REP）", "");
                             lb_ThreadEnd = false;           // スレッドを終了する
@@ -495,7 +495,7 @@ namespace REPLYCOMMON
                                 {
                                     _Timer_CALL_RSP.Stop();
                                     ErrorLog.Instance.WriteLine("F00000000", "SerialBase:ReceiveCALL_RSPSeqence:002", "");
-                                    _ControlProc.RcvCALL_RSPProc((uint)lui_Sender_CONNECTstatus, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
+                                    _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
                                     lb_ThreadEnd = false;           // スレッドを終了する
                                     break;
                                 }
@@ -509,7 +509,7 @@ namespace REPLYCOMMON
                                      , "ローカル送信機との接続確認がとれませんでした。\r\n接続設定を確認して再度送信してください。");
 
                                 lb_ThreadEnd = false;           // スレッドを終了する
-                                _ControlProc.RcvCALL_RSPProc((uint)lui_Sender_CONNECTstatus, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_FAILED, false, "");
+                                _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_FAILED, false, "");
                             }
                             break;
 
@@ -531,7 +531,7 @@ namespace REPLYCOMMON
                                 if (0 != luiRc)
                                 {
                                     ErrorLog.Instance.WriteLine("F00000000", "SerialBase:ReceiveCALL_RSPSeqence:004", "");
-                                    _ControlProc.RcvCALL_RSPProc((uint)lui_Sender_CONNECTstatus, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
+                                    _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
                                     lb_ThreadEnd = false;           // スレッドを終了する
                                     break;
                                 }
@@ -546,7 +546,7 @@ namespace REPLYCOMMON
                             {
                                 // リトライオーバー
                                 lb_ThreadEnd = false;           // スレッドを終了する
-                                _ControlProc.RcvCALL_RSPProc((uint)lui_Sender_CONNECTstatus, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_TIMROUT, false, "");
+                                _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_TIMROUT, false, "");
                             }
                             break;
 
