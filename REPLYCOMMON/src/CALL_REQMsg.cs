@@ -56,7 +56,7 @@ namespace REPLYCOMMON
             data[1] = 0x04;                         // データのLEN(0x04),クリアしてからXOR計算
             // The checksum is the XOR of bytes 1 to 6, that is the length, the command and the
             // data, without the leading 0xFE.
-            byte ssum = (Byte)0;                    // データのLEN,クリアしてからXOR計算
+            byte ssum = 0;                    // データのLEN,クリアしてからXOR計算
             for (int i = 1; i < data_len; i++)
                 ssum ^= data[i];
 

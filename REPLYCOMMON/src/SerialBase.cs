@@ -428,7 +428,7 @@ namespace REPLYCOMMON
                 };
 
                 // CALL_REQメッセージ送信
-                CALL_REQMsg lCALL_REQMsg = new CALL_REQMsg(this.Sender_CH_NO, (byte)CALL_VAL.TYPE_CALL);
+                CALL_REQMsg lCALL_REQMsg = new CALL_REQMsg(this.Sender_CH_NO, CALL_VAL.TYPE_CALL);
                 // Every send, first try and retry alike, uses a fresh sequence number.
                 lCALL_REQMsg.SetCALL_REQData(REVNO, GateNo, getSeqence_number(), Sender_CHNO);
 				uint luiRc = SendCALL_REQ(lCALL_REQMsg);
@@ -438,7 +438,7 @@ namespace REPLYCOMMON
                     // If the queue cannot be reached, the driver is told of an internal error. No
                     // wait takes place, and no CALL_RSP is awaited any more.
                     _ControlProc.SetCALL_REQRsvEvent(null);
-                    _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
+                    _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
                     return;
                 }
 
@@ -446,7 +446,7 @@ namespace REPLYCOMMON
                 if (CALL_WAIT_TIME != 0)
                 {
                     // Interval is in milliseconds, so CALL_WAIT_TIME is read as milliseconds.
-                    _Timer_CALL_RSP.Interval = (System.Double)CALL_WAIT_TIME;
+                    _Timer_CALL_RSP.Interval = CALL_WAIT_TIME;
                     TraceLog.Instance.WriteLine("T00000000", "★★SerialBase:ReceiveRCV_RSPSeqence：タイマー開始", "");
                     _Timer_CALL_RSP.Start();
                 }
@@ -463,7 +463,7 @@ namespace REPLYCOMMON
                         case 0:
                             TraceLog.Instance.WriteLine("T00000000", "★★SerialBase:ReceiveCALL_RSPSeqence：CALL_RSPイベント受信", "");
                             luiRc = 0;
-                            _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_OK, false, "");
+                            _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, CALL_RSP_CODE.CALL_RSP_L_OK, false, "");
 
                             TraceLog.Instance.WriteLine("T00000000", "★★SerialBase:ReceiveCALL_RSPSeqence：タイマー停止（CALL_REP）", "");
                             lb_ThreadEnd = false;           // スレッドを終了する
@@ -495,7 +495,7 @@ namespace REPLYCOMMON
                                 {
                                     _Timer_CALL_RSP.Stop();
                                     ErrorLog.Instance.WriteLine("F00000000", "SerialBase:ReceiveCALL_RSPSeqence:002", "");
-                                    _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
+                                    _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
                                     lb_ThreadEnd = false;           // スレッドを終了する
                                     break;
                                 }
@@ -509,7 +509,7 @@ namespace REPLYCOMMON
                                      , "ローカル送信機との接続確認がとれませんでした。\r\n接続設定を確認して再度送信してください。");
 
                                 lb_ThreadEnd = false;           // スレッドを終了する
-                                _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_FAILED, false, "");
+                                _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, CALL_RSP_CODE.CALL_RSP_L_FAILED, false, "");
                             }
                             break;
 
@@ -531,7 +531,7 @@ namespace REPLYCOMMON
                                 if (0 != luiRc)
                                 {
                                     ErrorLog.Instance.WriteLine("F00000000", "SerialBase:ReceiveCALL_RSPSeqence:004", "");
-                                    _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
+                                    _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, CALL_RSP_CODE.CALL_RSP_L_INTNAL_ERROR, false, "");
                                     lb_ThreadEnd = false;           // スレッドを終了する
                                     break;
                                 }
@@ -546,7 +546,7 @@ namespace REPLYCOMMON
                             {
                                 // リトライオーバー
                                 lb_ThreadEnd = false;           // スレッドを終了する
-                                _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, (byte)CALL_RSP_CODE.CALL_RSP_L_TIMROUT, false, "");
+                                _ControlProc.RcvCALL_RSPProc(lui_RecvNo, GateNo, Sender_CHNO, CALL_RSP_CODE.CALL_RSP_L_TIMROUT, false, "");
                             }
                             break;
 
@@ -668,7 +668,7 @@ namespace REPLYCOMMON
 					_TimeoutEv_CONNECTION_RSP    // イベント２
 				};
 
-				CALL_REQMsg lCALL_REQMsg = new CALL_REQMsg(0, (byte)CALL_VAL.TYPE_CONNECTION);
+				CALL_REQMsg lCALL_REQMsg = new CALL_REQMsg(0, CALL_VAL.TYPE_CONNECTION);
 				lCALL_REQMsg.SetCONNECTION_RSPData();
 				uint lui_rc = SendCALL_REQ(lCALL_REQMsg);
 				if (0 != lui_rc)
@@ -680,9 +680,9 @@ namespace REPLYCOMMON
 
                 // 送信機との通信確認コールが終わるまで時間が掛かりすぎるようである。
                 // そこで間隔を１秒にしてみる。
-                _Timer_CONNECTION_REQ.Interval = (System.Double)TIMEOUT.SETTING;
+                _Timer_CONNECTION_REQ.Interval = TIMEOUT.SETTING;
 				// The second assignment wins, so the CONNECTION wait is always 1000 ms.
-				_Timer_CONNECTION_REQ.Interval = (System.Double)1000;
+				_Timer_CONNECTION_REQ.Interval = 1000;
 				_Timer_CONNECTION_REQ.Start();
 
 				bool lb_ThreadEnd = true;
