@@ -114,7 +114,6 @@ namespace REPLYCOMMON {
             // not wait.
             if (SendTime.CompareTo(dateDefault) != 0) {
                 JudgSpan = nowtime - SendTime;
-                double totalSec = JudgSpan.TotalSeconds;
                 // スリープ時間（msec）
                 stot = (int)JudgSpan.TotalMilliseconds;
 
