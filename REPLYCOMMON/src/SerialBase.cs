@@ -748,7 +748,7 @@ namespace REPLYCOMMON
                 {
                     // Only status 1 means the transmitter accepted. Any other value is reported as
                     // a DIP switch error, and the channel is not stored.
-                    if (e.SENDER_CONNECTStatus == 1)
+                    if (e.SENDER_CONNECTStatus == CONNECTION_RSP.USB_SENDER_CONNECT)
                     {
                         TraceLog.Instance.WriteLine("T00000000", "★★ServerComAPI:CatchCONNECTION_RSP：CONNECTION_RSPイベントSET", "");
                         Sender_CH_NO = e.SENDER_ChNo;
