@@ -11,7 +11,7 @@ namespace REPLYCOMMON
     /// </summary>
     public class SerialBase
     {
-      #region "メパー変数"
+      #region "メンバー変数"
 
         private Receive_queue _receiveQueue;
         protected Send_queue _Send_queue;
