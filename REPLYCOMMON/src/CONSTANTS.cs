@@ -259,13 +259,13 @@ namespace REPLYCOMMON
                 this.address = new byte[4];
                 this.location = new byte[20];
                 this.upperText = new byte[10];
-                this.upperColor = QUEUE_SIZE;
+                this.upperColor = (byte)' ';
                 this.lowerText = new byte[10];
-                this.upperColor = QUEUE_SIZE;
-                this.lowerColor = QUEUE_SIZE;
-                this.status = QUEUE_SIZE;
-                this.batteryStatus = QUEUE_SIZE;
-                this.batteryStatus = QUEUE_SIZE;
+                this.upperColor = (byte)' ';
+                this.lowerColor = (byte)' ';
+                this.status = (byte)' ';
+                this.batteryStatus = (byte)' ';
+                this.batteryStatus = (byte)' ';
             }
         }
 
@@ -292,9 +292,9 @@ namespace REPLYCOMMON
                 this.command = (byte)'0';
                 this.transmitterNo = new byte[3];
                 this.channel = new byte[3];
-                this.reserve1 = QUEUE_SIZE;
-                this.reserve2 = QUEUE_SIZE;
-                this.batteryStatus = QUEUE_SIZE;
+                this.reserve1 = (byte)' ';
+                this.reserve2 = (byte)' ';
+                this.batteryStatus = (byte)' ';
                 this.footer = new PacketFooter();
             }
         }
