@@ -204,10 +204,10 @@ namespace REPLYCOMMON
             public PacketHeader(byte[] dataLength, byte senderCode, byte packetID)
             {
                 // A fresh array is allocated so the header never shares the caller's buffer.
-                this.dataLength = new byte[5];
+                this.dataLength = new byte[dataLength_Length];
 
                 this.startCode = (byte)PACKET_START_CODE;
-                System.Buffer.BlockCopy(dataLength, 0, this.dataLength, 0, 5);
+                System.Buffer.BlockCopy(dataLength, 0, this.dataLength, 0, dataLength_Length);
                 this.senderCode = senderCode;
                 this.packetID = packetID;
             }
@@ -228,11 +228,11 @@ namespace REPLYCOMMON
             /// </summary>
             public PacketFooter(byte[] sequenceNo)
             {
-                this.sequenceNo = new byte[2];
-                this.checkSum = new byte[2];
-                this.delimitter = new byte[2];
+                this.sequenceNo = new byte[sequenceNo_Length];
+                this.checkSum = new byte[checkSum_Length];
+                this.delimitter = new byte[delimitter_Length];
 
-                System.Buffer.BlockCopy(sequenceNo, 0, this.sequenceNo, 0, 2);
+                System.Buffer.BlockCopy(sequenceNo, 0, this.sequenceNo, 0, sequenceNo_Length);
                 this.checkSum[0] = (byte)'0';
                 this.checkSum[1] = (byte)'0';
                 this.delimitter[0] = 0x0D;
@@ -257,10 +257,10 @@ namespace REPLYCOMMON
             public void TransmitterInfo_init()
             {
                 this.address = new byte[4];
-                this.location = new byte[20];
-                this.upperText = new byte[10];
+                this.location = new byte[location_size];
+                this.upperText = new byte[upperText_size];
                 this.upperColor = (byte)' ';
-                this.lowerText = new byte[10];
+                this.lowerText = new byte[lowerText_size];
                 this.upperColor = (byte)' ';
                 this.lowerColor = (byte)' ';
                 this.status = (byte)' ';
