@@ -337,7 +337,10 @@ namespace ReplyCall {
         }
 
         private void buttonExit_MouseLeave(object sender, EventArgs e) {
-            this.buttonExit.Visible = false;
+            // Mono also raises MouseLeave when the button is shown under a resting pointer.
+            if (!this.buttonExit.Bounds.Contains(this.PointToClient(Cursor.Position))) {
+                this.buttonExit.Visible = false;
+            }
         }
 
         private void FRMMain_MouseMove(object sender, MouseEventArgs e) {

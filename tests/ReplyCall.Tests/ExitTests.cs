@@ -55,5 +55,30 @@ namespace ReplyCall.Tests
                 TestEnv.WriteIni(TestEnv.BaseIni);
             }
         }
+
+        [Fact]
+        public void J7_ExitButtonShownUnderTheRestingPointerStaysUntilThePointerLeaves()
+        {
+            TestEnv.Init();
+            var main = Start(TestSupport.FreePort());
+            try
+            {
+                var button = TestEnv.Field<System.Windows.Forms.Control>(main, "buttonExit");
+                main.Location = new Point(main.Left - main.PointToScreen(button.Location).X + 100, 0);   // button on the small test screen
+                Ui.Pump(() => false, 300);
+                System.Windows.Forms.Cursor.Position = main.PointToScreen(new Point(button.Left + 20, 20));
+                button.Visible = true;                                // as the pointer at the top right shows it
+                Ui.Pump(() => false, 500);
+                Assert.True(button.Visible);                          // Mono's MouseLeave on showing does not hide it
+
+                System.Windows.Forms.Cursor.Position = main.PointToScreen(new Point(button.Left - 100, 200));
+                Assert.True(Ui.Pump(() => !button.Visible));
+            }
+            finally
+            {
+                Close(main);
+                TestEnv.WriteIni(TestEnv.BaseIni);
+            }
+        }
     }
 }
