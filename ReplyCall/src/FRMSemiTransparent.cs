@@ -182,6 +182,11 @@ namespace ReplyCall
         /// </summary>
         private void FormClose()
         {
+            // Mono still runs a close queued before Disp() disposed the overlay; the shared dialog stays.
+            if (IsDisposed)
+            {
+                return;
+            }
             if (formInfo != null)
             {
                 // The dialog is closed before the overlay.

@@ -124,6 +124,26 @@ namespace ReplyCall.Tests
         }
 
         [Fact]
+        public void Call_WarnsEveryTimeInFullScreen()
+        {
+            var cached = typeof(ResizeFrm).GetField("m_IniOpeGet", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            TestEnv.WriteIni(TestEnv.BaseIni.Replace("OperationMode=1", "OperationMode=0"));
+            cached.SetValue(null, false);                     // the mode is read again, as at a start
+            try
+            {
+                Key(Keys.Return);                             // the dialog over the overlay
+                Assert.True(Ui.Pump(() => answer.Messages.Count == 1));
+                Key(Keys.Return);                             // the same shared dialog again
+                Assert.True(Ui.Pump(() => answer.Messages.Count == 2));
+            }
+            finally
+            {
+                TestEnv.WriteIni(TestEnv.BaseIni);
+                cached.SetValue(null, false);
+            }
+        }
+
+        [Fact]
         public void Replies_IdDecidesTheImageOnTheNewestRowOfThatDestination()
         {
             var pc = ConnectPc("PC-B");
