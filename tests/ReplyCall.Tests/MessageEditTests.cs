@@ -60,6 +60,31 @@ namespace ReplyCall.Tests
         }
 
         [Fact]
+        public void J6_ListRowsTakeTheScaledHeightAtTheLargeTier()
+        {
+            System.IO.File.WriteAllText(Csv, "1A,Front desk\r\n2,Back room\r\n");
+            var cached = typeof(ResizeFrm).GetField("m_IniResoGet", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            TestEnv.WriteIni(TestEnv.BaseIni.Replace("Resolution=3", "Resolution=1"));
+            cached.SetValue(null, false);                             // the tier is read again, as at a start
+            try
+            {
+                using (var frm = new FRMMsgRegist(new sendMsg()))
+                {
+                    frm.Show();
+                    var grid = TestEnv.Field<DataGridView>(frm, "registMsgDataGridView");
+                    Assert.True(Ui.Pump(() => grid.Rows.Count == 2));
+                    // under Mono a row shorter than its scaled font shows no text
+                    foreach (DataGridViewRow row in grid.Rows) Assert.Equal(grid.RowTemplate.Height, row.Height);
+                }
+            }
+            finally
+            {
+                TestEnv.WriteIni(TestEnv.BaseIni);
+                cached.SetValue(null, false);
+            }
+        }
+
+        [Fact]
         public void CodeRules_RefuseWhatCannotBeStored()
         {
             var list = new sendMsg();
