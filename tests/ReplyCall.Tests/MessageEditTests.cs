@@ -60,7 +60,7 @@ namespace ReplyCall.Tests
         }
 
         [Fact]
-        public void J6_ListRowsTakeTheScaledHeightAtTheLargeTier()
+        public void J6_ListAtTheLargeTierShowsItsRowsAndBothColumns()
         {
             System.IO.File.WriteAllText(Csv, "1A,Front desk\r\n2,Back room\r\n");
             var cached = typeof(ResizeFrm).GetField("m_IniResoGet", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
@@ -75,6 +75,10 @@ namespace ReplyCall.Tests
                     Assert.True(Ui.Pump(() => grid.Rows.Count == 2));
                     // under Mono a row shorter than its scaled font shows no text
                     foreach (DataGridViewRow row in grid.Rows) Assert.Equal(grid.RowTemplate.Height, row.Height);
+                    // both columns fit: moving to the second row's message does not scroll the codes away
+                    grid.CurrentCell = grid.Rows[1].Cells[1];
+                    Ui.Pump(() => false, 300);
+                    Assert.Equal(0, grid.HorizontalScrollingOffset);
                 }
             }
             finally
